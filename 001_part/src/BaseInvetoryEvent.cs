@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public abstract class BaseInvetoryEvent : BaseLogicEvent
+{
+    public BaseInvetoryEvent(ArchitectureComponentLogic logic)
+        : base(logic)
+    {
+    }
+}

@@ -1,0 +1,3 @@
+public abstract class BaseSceneDefinitionGraphNode : BaseGraphNode {
+	protected BaseSceneDefinitionGraphNode () : base() { }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ClearInventoryHandEvent : BaseInvetoryEvent
+{
+    public ClearInventoryHandEvent(ArchitectureComponentLogic logic) : base(logic) { }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("AdventureGameExtension/ArchitectureComponents/Diary/DiaryPanelComponent")]
+[RequireComponent(typeof(DiaryPanelComponentLogic))]
+public class DiaryPanelComponent : SimpleGameComponent 
+{
+}

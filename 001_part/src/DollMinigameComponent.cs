@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Doll minigame game component.
+/// </summary>
+[AddComponentMenu("AdventureGameExtension/ArchitectureComponents/ProjectWendigo/Minigames/Doll/DollMinigameComponent")]
+[RequireComponent(typeof(DollMinigameComponentLogic))]
+public class DollMinigameComponent : BaseMinigameGameComponent
+{
+
+}

@@ -1,0 +1,11 @@
+/*
+ * Drag ball minigame actions: clicking a ball, or skipping.
+ */
+using UnityEngine;
+
+public enum DragBallObjectActionEnum {
+	
+	BallClick,
+
+	Skip
+}

@@ -1,0 +1,12 @@
+/*
+ * Find-files minigame actions: clicking an object, or skipping the minigame.
+ */
+using UnityEngine;
+
+public enum FilesMinigameActionEnum {
+
+    ObjectClick,
+
+    SkipMinigame,
+
+    }

@@ -1,0 +1,10 @@
+using UnityEngine;
+using AdventureCreatorFreeExtension;
+
+[AddComponentMenu("AdventureGameExtension/AtchitectureComponents/FinalFight/FinalFightGameComponent")]
+[RequireComponent(typeof(FinalFightComponentLogic))]
+public class FinalFightGameComponent : BaseMinigameGameComponent
+{
+
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using AdventureCreatorFreeExtension;
+
+[AddComponentMenu("AdventureGameExtension/ArchitectureComponents/ProjectWendigo/Minigames/Gears/GearsMinigameComponent")]
+[RequireComponent(typeof(GearsMinigameComponentLogic))]
+public class GearsMinigameComponent : BaseMinigameGameComponent 
+{
+
+
+}

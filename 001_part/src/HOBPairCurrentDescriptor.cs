@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class HOBPairCurrentDescriptor
+{
+    public HOBPairDescriptor hobPairDesscriptor;
+    public bool collected;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[AddComponentMenu("AdventureGameExtension/AtchitectureComponents/HutShelf/HutShelfGameComponent")]
+[RequireComponent(typeof(HutShelfComponentLogic))]
+public class HutShelfGameComponent : BaseMinigameGameComponent {
+}

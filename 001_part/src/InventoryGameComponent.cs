@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("AdventureGameExtension/AtchitectureComponents/Inventory/InventoryGameComponent")]
+[RequireComponent(typeof(InventoryComponentLogic))]
+public class InventoryGameComponent : SimpleGameComponent
+{
+}

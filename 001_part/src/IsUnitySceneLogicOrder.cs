@@ -1,0 +1,124 @@
+using System;
+
+using UnityEngine;
+
+using nGraphs.Node;
+using nManagers;
+
+
+public class IsUnitySceneLogicOrder : BaseGUILogicOrder
+{
+    [SerializeField]
+    private string _unitySceneName = string.Empty;
+
+    private NodeSlotsFlags _result = NodeSlotsFlags.S1;
+
+
+/// <summary>
+/// Gets or sets the name of the unity scene.
+/// </summary>
+/// <value>
+/// The name of the unity scene.
+/// </value>		
+    public string UnitySceneName
+    {
+        get { return _unitySceneName; }
+        set
+        {
+            if (value == null)
+                return;
+            _unitySceneName = value;
+        }
+    }
+
+/// <summary>
+/// Gets the preffered GUI SIze.
+/// </summary>
+/// <value>
+/// The preffered GUI SIze.
+/// </value>		
+    public override Vector2 PrefferedGUISIze
+    {
+        get { return new Vector2(230, 90); }
+    }
+
+/// <summary>
+/// Gets the color of the node.
+/// </summary>
+/// <value>
+/// The color of the node.
+/// </value>		
+    public override Color NodeColor
+    {
+        get { return LogicGraphColorConstants.IsUnitySceneLogicOrderColor; }
+    }
+
+    public override string GetHelpString()
+    {
+        return "Is Unity Scene\n" +
+               "General: Asks if current unity scene is asked unity scene\n" +
+               "GUI: .\n" +
+               "LODuration: Immediately.\n" +
+               "SlotsOut: S0 True S1 False.";
+    }
+
+/// <summary>
+/// Starts the order execution.
+/// </summary>
+/// <param name="timeStart">The time start.</param>
+/// <param name="signalINFlags">The signal i n flags.</param>
+/// <param name="logic">The logic.</param>
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    {
+        if (Application.loadedLevelName.Equals(UnitySceneName))
+            _result = NodeSlotsFlags.S0;
+        else
+            _result = NodeSlotsFlags.S1;
+    }
+
+/// <summary>
+/// Orders the execution finish.
+/// </summary>
+/// <returns>
+/// All available flags to be fired
+/// </returns>
+    public override NodeSlotsFlags OrderExecutionFinish()
+    {
+        return _result;
+    }
+
+/// <summary>
+/// Initialises the logic order.
+/// </summary>
+    public override void InitialiseLogicOrder()
+    {
+        base.InitialiseLogicOrder();
+
+        AvailableSignalsIN = NodeSlotsFlags.S0;
+        AvailableSignalsOUT = NodeSlotsFlags.S0 | NodeSlotsFlags.S1;
+        OrderDuration = 0; //immediately
+    }
+
+/// <summary>
+/// Makes the copy of logic order.
+/// </summary>
+/// <returns>
+/// Made copy of stored logic order.
+/// </returns>
+    public override BaseLogicOrder MakeCopyOfLogicOrder()
+    {
+        IsUnitySceneLogicOrder copy = ScriptableObject.CreateInstance<IsUnitySceneLogicOrder>();
+        copy.LogicOrderID = LogicOrderID;
+        copy.AvailableSignalsIN = AvailableSignalsIN;
+        copy.AvailableSignalsOUT = AvailableSignalsOUT;
+
+        copy.UnitySceneName = UnitySceneName;
+
+        return copy;
+    }
+
+    public override string ToString()
+    {
+        return "Is Unity Scene";
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// OnMouseEnter LogicEvent.
+/// </summary>
+public class MouseEnterLogicEvent : BaseLogicEvent
+{
+	public MouseEnterLogicEvent(ArchitectureComponentLogic logic) : base(logic)
+	{
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// OnMouseleave LogicEvent.
+/// </summary>
+public class MouseLeaveLogicEvent : BaseLogicEvent
+{
+	public MouseLeaveLogicEvent(ArchitectureComponentLogic logic) : base(logic)
+	{
+	}
+}

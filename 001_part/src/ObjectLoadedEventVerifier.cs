@@ -1,0 +1,72 @@
+using UnityEngine;
+
+public class ObjectLoadedEventVerifier : BaseGUILogicEventVerifier {
+
+    public override Color NodeColor
+    {
+        get
+        {
+            return LogicGraphColorConstants.ObjectLoadedVerifierColor;
+        }
+    }
+
+    public override Vector2 PrefferedGUISIze
+    {
+        get
+        {
+            return new Vector2(230,85);
+        }
+    }
+
+    public override string GetHelpString()
+    {
+        return "ObjectLoaded event verifier: ObjectLoaded event is created at objects unity methods Start() before first frame and before startinit event and after the object is laoded from disk.\nSignals OUT:\nS0 - verified object has started.";
+    }
+
+    public override NodeSlotsFlags VerifyLogicEvent(BaseLogicEvent logicEvent, GraphicArchitectureComponentLogic logic,LogicGraph logicGraph)
+    {
+        if(logicEvent == null)
+        {
+            Debug.LogError("ObjectLoadedEventVerifier - logic event is null!");
+            return 0;
+        }
+
+        ObjectLoadedLogicEvent e = logicEvent as ObjectLoadedLogicEvent;
+        
+        if(e  == null)
+        {
+            return 0;
+        }
+
+        if (!AcceptFromAnyID)
+        {
+            if (AcceptFromMeOnly)
+            {
+                if (!logicEvent.FromComponentID.Equals(logic.ArchitectureComponentID))
+                {
+                    return 0;
+                }
+            }
+            else
+            {
+                if (!logicEvent.FromComponentID.Equals(AcceptFromSpecificID))
+                {
+                    return 0;
+                }
+            }
+        }
+
+        return NodeSlotsFlags.S0;
+    }
+
+    public override void InitialiseEventVerifier()
+    {
+        base.InitialiseEventVerifier();
+        AvailableSignalsOUT = NodeSlotsFlags.S0;
+    }
+
+    public override string ToString()
+    {
+        return "Object Loaded";
+    }
+}

@@ -1,0 +1,73 @@
+using UnityEngine;
+
+public class ProfileJaneDlgFlagSetLogicOrder : BaseGUILogicOrder
+{
+    [SerializeField] bool _flag;
+
+    #region GETTERS-SETTERS
+    public bool Flag { get => _flag; set => _flag = value; }
+
+    #endregion
+
+    #region SERIALIZED PROP OVERRIDES
+
+    #region BASE LOGIC ORDER OVERRIDES
+    public override Vector2 PrefferedGUISIze => new Vector2(230, 90);
+    public override Color NodeColor => LogicGraphColorConstants.ProfileDifficultySetFlagSetLogicOrderColor;
+    #endregion
+    #endregion
+
+    public override string GetHelpString()
+    {
+        return 
+            "Jane Dlg Flag set\n" +
+            "General: Sets flag jane dlg\n" +
+            "GUI: ." +
+            "\nLODuration: Immediately.\nSlotsOut: S0 Allways.";
+    }
+
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
+    {
+        ProfileManager.Instance.ActiveProfile._ADD_BOOL3 = Flag;
+        ProfileManager.Instance.SaveProfilesList();
+    }
+
+    public override NodeSlotsFlags OrderExecutionFinish()
+    {
+        return NodeSlotsFlags.S0;
+    }
+
+    #region INITIA LISERS
+    public override void InitialiseLogicOrder()
+    {
+        base.InitialiseLogicOrder();
+
+        AvailableSignalsIN = NodeSlotsFlags.S0;
+        AvailableSignalsOUT = NodeSlotsFlags.S0;
+
+        OrderDuration = 0;
+    }
+
+    #endregion
+
+    #region COPIES AND TOSTRINGS
+
+    public override BaseLogicOrder MakeCopyOfLogicOrder()
+    {
+        ProfileJaneDlgFlagSetLogicOrder o = ScriptableObject.CreateInstance<ProfileJaneDlgFlagSetLogicOrder>();
+
+        o.LogicOrderID = LogicOrderID;
+        o.AvailableSignalsIN = AvailableSignalsIN;
+        o.AvailableSignalsOUT = AvailableSignalsOUT;
+
+        o.Flag = Flag;
+
+        return o;
+    }
+
+    public override string ToString()
+    {
+        return "Jane Dlg Flag Set";
+    }
+    #endregion
+}

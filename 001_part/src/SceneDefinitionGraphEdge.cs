@@ -1,0 +1,3 @@
+public class SceneDefinitionGraphEdge : BaseGraphEdge {
+	public SceneDefinitionGraphEdge () : base() { }
+}

@@ -1,0 +1,201 @@
+using UnityEngine;
+public class SumItemsMinigameControlLogicOrder : BaseGUILogicOrder
+{
+    [SerializeField]
+    private SumItemsMinigameComponent _sumItemsMinigameComp = null;
+
+    [SerializeField]
+    private SumItemsMinigameActionEnum _sumItemsMinigameAction;
+
+    [SerializeField]
+    private bool _overideTime = false;
+
+    [SerializeField]
+    private float _overridenTimeValue = 0f;
+
+    [SerializeField]
+    private bool _overideStoneID = false;
+
+    [SerializeField]
+    private string _overrideStoneIDValue = string.Empty;
+
+    public SumItemsMinigameComponent SumItemsMinigameComp
+    {
+        get
+        {
+            return _sumItemsMinigameComp;
+        }
+        set
+        {
+            _sumItemsMinigameComp = value;
+        }
+    }
+
+    public SumItemsMinigameActionEnum SumItemsAction
+    {
+        get
+        {
+            return _sumItemsMinigameAction;
+        }
+        set
+        {
+            _sumItemsMinigameAction = value;
+        }
+    }
+
+    public override Vector2 PrefferedGUISIze
+    {
+        get
+        {
+            return new Vector2(250, 90);
+        }
+    }
+
+    public override Color NodeColor
+    {
+        get
+        {
+            return LogicGraphColorConstants.SumItemsMinigameActionOrderColor;
+        }
+    }
+
+    public float OverridenTimeValue
+    {
+        get
+        {
+            return _overridenTimeValue;
+        }
+        set
+        {
+            _overridenTimeValue = Mathf.Max(0, value);
+        }
+    }
+
+    public bool OverrideTime
+    {
+        get
+        {
+            return _overideTime;
+        }
+        set
+        {
+            _overideTime = value;
+        }
+    }
+
+    public string OverridenStoneIDValue
+    {
+        get
+        {
+            return _overrideStoneIDValue;
+        }
+        set
+        {
+            if (value == null)
+                return;
+
+            _overrideStoneIDValue = value;
+        }
+    }
+
+    public bool OverideStoneID
+    {
+        get
+        {
+            return _overideStoneID;
+        }
+        set
+        {
+            _overideStoneID = value;
+        }
+    }
+
+    public override string GetHelpString()
+    {
+        return "SumItems Minigame action.\nGeneral: .\nGUI: .\nLODuration: Immediately.\nSlotsOut: S0-allways.";
+    }
+
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
+    {
+        if (SumItemsMinigameComp == null)
+            return;
+
+        if (logic == null)
+            return;
+        BaseGameComponent tempComp;
+        if (!ComponentManager.RetrieveBaseGameComponent(SumItemsMinigameComp.ArchitectureComponentID, out tempComp))
+            return;
+
+        SumItemsMinigameComponent targetComponent = tempComp as SumItemsMinigameComponent;
+        if (targetComponent == null)
+            return;
+        SumItemsMinigameComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as SumItemsMinigameComponentLogic;
+        if (targetLogic == null)
+            return;
+
+
+        switch (SumItemsAction)
+        {
+            case SumItemsMinigameActionEnum.ObjectClick:
+                {
+                    // similar control as with SceneObject.IterateObjectAnimation() only that the animation is triggered by a different command
+                    targetLogic.ObjectClickAction(OverideStoneID ? OverridenStoneIDValue : logic.ArchitectureComponentID,
+                        OverrideTime ? OverridenTimeValue : targetLogic.AnimationTime);
+                }
+                break;
+            case SumItemsMinigameActionEnum.SkipMinigame:
+                {
+                    // as if winner is victorious in given minigame
+                    targetLogic.SkipMinigameGame();
+                }
+                break;
+
+
+            default:
+                Debug.LogError("Not all  SumItemsMinigameActionEnum in " +
+                    "Sum15MinigameControlLogicOrder are implemented!");
+                break;
+        }
+    }
+
+    public override NodeSlotsFlags OrderExecutionFinish()
+    {
+        return NodeSlotsFlags.S0;
+    }
+
+    public override void InitialiseLogicOrder()
+    {
+        base.InitialiseLogicOrder();
+
+        // this logic order is not a derivation of TimedLogicOrder, so reset values that don't apply it:
+        AvailableSignalsIN = NodeSlotsFlags.S0;
+        AvailableSignalsOUT = NodeSlotsFlags.S0;
+        OrderDuration = 0.0f;
+    }
+
+    public override BaseLogicOrder MakeCopyOfLogicOrder()
+    {
+        SumItemsMinigameControlLogicOrder copy = ScriptableObject.CreateInstance<SumItemsMinigameControlLogicOrder>();
+
+        // base class variables
+        copy.LogicOrderID = this.LogicOrderID;
+        copy.AvailableSignalsIN = this.AvailableSignalsIN;
+        copy.AvailableSignalsOUT = this.AvailableSignalsOUT;
+        copy.OrderDuration = this.OrderDuration;
+
+        // derived class variables
+        copy.SumItemsMinigameComp = this.SumItemsMinigameComp;
+        copy.SumItemsAction = this.SumItemsAction;
+        copy.OverideStoneID = this.OverideStoneID;
+        copy.OverridenStoneIDValue = this.OverridenStoneIDValue;
+        copy.OverridenTimeValue = this.OverridenTimeValue;
+        copy.OverrideTime = this.OverrideTime;
+
+        return copy;
+    }
+
+    public override string ToString()
+    {
+        return "SumItems Minigame Action";
+    }
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+[AddComponentMenu("AdventureGameExtension/AtchitectureComponents/Diary/TaskPopupGameComponent")]
+[RequireComponent(typeof(TaskPopupComponentLogic))]
+public class TaskPopupGameComponent : SimpleGameComponent 
+{
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public partial class ThisDestroy : MonoBehaviour
+{
+	public virtual void Start() {
+		Destroy(this.gameObject, time);
+		this.enabled = false;
+	}
+	
+	public virtual void Update() {
+	}
+	
+	public virtual void Main() {
+	}
+	
+	public ThisDestroy() {
+		time = 1;
+	}
+}
