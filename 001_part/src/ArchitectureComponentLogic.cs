@@ -222,7 +222,7 @@ public class ArchitectureComponentLogic : MonoBehaviour
     /// This is called i. e. when file data are loaded and we need kill all logic orders which are not wanted anymore.
     /// </summary>
     /// <param name="LOIDList"></param>
-    public void RemoveFromLogicOrderListByLOID(int[] LOIDList)
+    public void RemoveFromLogicOrderListByLOID(params int[] LOIDList)
     {
 
         // A null ID list does nothing. Matching orders are dropped without their finish being

@@ -1,10 +1,5 @@
 using UnityEngine;
 
-using nGUI;
-using nCommands;
-using nArchitecture;
-using nManagers;
-using nGraphs.Node;
 
 public class AsyncLoadUnitySceneByActiveProfileLogicOrder : BaseGUILogicOrder
 {

@@ -2,9 +2,6 @@ using System;
 
 using UnityEngine;
 
-using nManagers;
-using nEnums;
-using nGraphs.Node;
 
 public class DebugLogicOrder : BaseGUILogicOrder
 {
@@ -80,7 +77,7 @@ public class DebugLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         switch (MessageType)
         {

@@ -50,6 +50,7 @@ public enum SupportedBlendModes {
 [System.Flags]
 public enum NodeSlotsFlags {
     
+    NONE = 0, None = NONE, NIL = NONE, S0_Nothing = NONE,
     S0 = 1 << 0,
     S1 = 1 << 1,
     S2 = 1 << 2,

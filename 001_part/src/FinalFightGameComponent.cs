@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdventureCreatorFreeExtension;
 
 [AddComponentMenu("AdventureGameExtension/AtchitectureComponents/FinalFight/FinalFightGameComponent")]
 [RequireComponent(typeof(FinalFightComponentLogic))]

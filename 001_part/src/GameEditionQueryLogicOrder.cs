@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using nManagers;
-using nEnums;
-using nGraphs.Node;
 
 public class GameEditionQueryLogicOrder : BaseGUILogicOrder
 {
@@ -54,7 +51,7 @@ public class GameEditionQueryLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         if (MonoSingleton<ProfileManager>.Instance.GameEdition == EditionQuery)
             _result = NodeSlotsFlags.S0;

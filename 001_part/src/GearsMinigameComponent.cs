@@ -1,5 +1,4 @@
 using UnityEngine;
-using AdventureCreatorFreeExtension;
 
 [AddComponentMenu("AdventureGameExtension/ArchitectureComponents/ProjectWendigo/Minigames/Gears/GearsMinigameComponent")]
 [RequireComponent(typeof(GearsMinigameComponentLogic))]

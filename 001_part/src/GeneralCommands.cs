@@ -1,12 +1,11 @@
 using UnityEngine;
 
-using PixelCrushers.DialogueSystem;
 
 
 public static class GeneralCommands 
 {
 	#region public bool getFromComponentManager commands
-	public static void ChangeText(bool getFromComponentManager, PlaneTextObject component, string newText, bool textAsKey)
+	public static void ChangeText(bool getFromComponentManager, PlaneTextObject component, string newText, bool textAsKey = true)
 	{
 		if (component == null)
 		{
@@ -62,7 +61,7 @@ public static class GeneralCommands
 		}
 	}	
 	
-	public static void SetVisibleAndEnabled(bool getFromComponentManager, PlaneObject component, bool hidden, bool enabled)
+	public static void SetVisibleAndEnabled(bool getFromComponentManager, PlaneObject component, bool hidden = true, bool enabled = false)
 	{
 		if (component == null)
 		{
@@ -154,7 +153,7 @@ public static class GeneralCommands
 			component.LayeComponentRotation = rotation;	
 		}		
 	}		
-	public static void SetCollisionDetection(bool getFromComponentManager, PlaneObject component, bool collisionDetection, bool clickThrough)
+	public static void SetCollisionDetection(bool getFromComponentManager, PlaneObject component, bool collisionDetection = true, bool clickThrough = false)
 	{
 		if (component == null)
 		{
@@ -205,7 +204,7 @@ public static class GeneralCommands
 		}
 	}
 	
-	public static void SetText(bool getFromComponentManager, PlaneTextObject textComponent, string text, bool textAsKey)
+	public static void SetText(bool getFromComponentManager, PlaneTextObject textComponent, string text, bool textAsKey = true)
 	{
 		if (textComponent == null)
 		{

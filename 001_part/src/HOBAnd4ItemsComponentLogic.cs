@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using UnityEngine;
-using Random = RandomGenerators.MultipurposeRandomGenerator;
 
 /// <summary>
 ///     This Minigame is similar to HOBComponentLogic.
@@ -532,7 +531,7 @@ public class HOBAnd4ItemsComponentLogic : BaseMinigameComponentLogic
         if (!IntroPhaseDone())
         {
             var currItem =
-                FindClosestNotUsedIntroPhaseItem(Random.Next(0, HobAnd4ItemsCurrentDescriptors.Count));
+                FindClosestNotUsedIntroPhaseItem(RandomGenerators.MultipurposeRandomGenerator.Next(0, HobAnd4ItemsCurrentDescriptors.Count));
             if (currItem == null) return;
 
             if (currItem.descriptor == null) return;
@@ -547,7 +546,7 @@ public class HOBAnd4ItemsComponentLogic : BaseMinigameComponentLogic
 
         if (!HoBPhaseDone())
         {
-            var currItem = FindClosestNotCollectedHobItem(Random.Next(0, HobAnd4ItemsCurrentDescriptors.Count));
+            var currItem = FindClosestNotCollectedHobItem(RandomGenerators.MultipurposeRandomGenerator.Next(0, HobAnd4ItemsCurrentDescriptors.Count));
             if (currItem == null) return;
 
             if (currItem.descriptor == null) return;
@@ -570,7 +569,7 @@ public class HOBAnd4ItemsComponentLogic : BaseMinigameComponentLogic
         if (!OutroPhaseDone())
         {
             var currItem =
-                FindClosestNotUsedOutroPhaseItem(Random.Next(0, HobAnd4ItemsCurrentDescriptors.Count));
+                FindClosestNotUsedOutroPhaseItem(RandomGenerators.MultipurposeRandomGenerator.Next(0, HobAnd4ItemsCurrentDescriptors.Count));
             if (currItem == null) return;
 
             if (currItem.descriptor == null) return;

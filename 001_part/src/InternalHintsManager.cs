@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using RandomGenerators;
+using static RandomGenerators;
 using UnityEngine;
 
 public class InternalHintsManager : MonoSingleton<InternalHintsManager>
@@ -168,7 +168,7 @@ public class InternalHintsManager : MonoSingleton<InternalHintsManager>
         {
             if (targetPO.CustomizedBoxCollider)
             {
-                Vector3 position = targetPO.transform.position + targetPO.CustomBoxColliderOffset;
+                Vector3 position = targetPO.transform.position + (Vector3)targetPO.CustomBoxColliderOffset;
 
                 GlobalParticleManager.Instance.ShowGlobalParticle(InternalHintGlobalParticleName, position);
             }

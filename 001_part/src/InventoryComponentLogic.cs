@@ -685,7 +685,7 @@ public class InventoryComponentLogic : GraphicArchitectureComponentLogic
                                 1.0f / InventorySheetRows),
                             TextureOffsetCalulation(iisd.SheetRowPosition, iisd.SheetColumnPosition, InventorySheetColumns, InventorySheetRows),
                             iisd.StackNameKey,
-                            showOnTop: true
+                            itemTextAsKey: true
                         );
 
                     }

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using nGraphs.Node;
-using nArchitecture;
-using nManagers;
 
 
 public class InvokeHintLogicOrder : BaseGUILogicOrder
@@ -143,7 +140,7 @@ public class InvokeHintLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         if (SceneDefinitionGraph == null) return;
         if (HintGraph == null) return;
@@ -166,7 +163,7 @@ public class InvokeHintLogicOrder : BaseGUILogicOrder
 
         if (distance >= MinHopsToJump)
         {
-            nArchitecture.BaseGameComponent baseGameComponent;
+            BaseGameComponent baseGameComponent;
             if (!ComponentManager.RetrieveBaseGameComponent(
                 HintJumpComponent.ArchitectureComponentID,
                 out baseGameComponent))

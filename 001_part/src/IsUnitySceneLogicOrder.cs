@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-using nGraphs.Node;
-using nManagers;
 
 
 public class IsUnitySceneLogicOrder : BaseGUILogicOrder
@@ -68,7 +66,7 @@ public class IsUnitySceneLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         if (Application.loadedLevelName.Equals(UnitySceneName))
             _result = NodeSlotsFlags.S0;

@@ -1,8 +1,6 @@
-using nManagers;
 
 using UnityEngine;
 
-using nGraphs.Node;
 
 public class LoadFromFileAllVisibleLogicOrder : BaseGUILogicOrder
 {
@@ -43,7 +41,7 @@ public class LoadFromFileAllVisibleLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         MonoSingleton<GameVisualisationManager>.Instance.LoadFromFileAllVisible();
     }

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using nGraphs.Node;
-using nManagers;
 
 public class LoadUnitySceneByActiveProfileLogicOrder : BaseGUILogicOrder
 {
@@ -42,7 +40,7 @@ public class LoadUnitySceneByActiveProfileLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         Handheld.StartActivityIndicator();
         Application.LoadLevel(MonoSingleton<ProfileManager>.Instance.ActiveProfile.UnityScene);

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using nGraphs.Node;
 
 public class LoadUnitySceneLogicOrder : BaseGUILogicOrder
 {
@@ -61,7 +60,7 @@ public class LoadUnitySceneLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         Handheld.StartActivityIndicator();
         Application.LoadLevel(SceneToLoad);

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 
 using UnityEngine;
 
-using nGraphs.Node;
-using nEnums;
-using nArchitecture;
 
 public class LogicManipulationLogicOrder : BaseGUILogicOrder
 {
@@ -178,7 +175,7 @@ public class LogicManipulationLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         string[] temp = LogicOrdersList.Split(new char[] { ' ' });
         List<int> tempList = new List<int>();
@@ -194,7 +191,7 @@ public class LogicManipulationLogicOrder : BaseGUILogicOrder
 
         switch (LogicManipulationType)
         {
-            case LogicManipulationTypeEnum.RemoveOrders:
+            case LogicManipulationTypeEnum.RemoveLogicOrders:
                 if (SendToSelf)
                 {
                     logic.RemoveFromLogicOrderListByLOID(LOIDs);

@@ -1,7 +1,5 @@
 using UnityEngine;
 
-using nGraphs.Node;
-using nManagers;
 
 /// <summary>
 /// Mouse input manipulator logic order
@@ -75,7 +73,7 @@ public class MouseInputSetLogicOrder : BaseGUILogicOrder
 /// <param name="timeStart">The time start.</param>
 /// <param name="signalINFlags">The signal i n flags.</param>
 /// <param name="logic">The logic.</param>
-    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, nArchitecture.ArchitectureComponentLogic logic)
+    public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         //Set Input
         MonoSingleton<GameVisualisationManager>.Instance.MouseInputEnabled = EnableMouseInput;

@@ -1,5 +1,5 @@
 using UnityEngine;
-using RandomGenerators;
+using static RandomGenerators;
 
 public class Random50LogicOrder : BaseGUILogicOrder
 {

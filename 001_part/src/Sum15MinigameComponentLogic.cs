@@ -86,7 +86,7 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
     /// Swaps queued for the current move; they all share ElapsedTime and are cleared together once
     /// every one is done.
     /// </summary>
-    private List<Sum15MinigameAnimation> _sum15MinigameAnimations = new List<Sum15MinigameAnimation>();
+    private List<SumItemsMinigameAnimation> _sum15MinigameAnimations = new List<SumItemsMinigameAnimation>();
     /// <summary>
     /// Index into CurrentState of the first chosen stone; -1 means nothing is selected, and it is
     /// reset to -1 after every swap.
@@ -170,13 +170,13 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
     }
 
 
-    public List<Sum15MinigameAnimation> Sum15MinigameAnimations
+    public List<SumItemsMinigameAnimation> Sum15MinigameAnimations
     {
         get
         {
             if(_sum15MinigameAnimations == null)
             {
-                _sum15MinigameAnimations = new List<Sum15MinigameAnimation>();
+                _sum15MinigameAnimations = new List<SumItemsMinigameAnimation>();
             }
             return _sum15MinigameAnimations;
         }
@@ -392,7 +392,7 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
     }
     private bool AllSwapStonesAnimationsDone()
     {
-        foreach(Sum15MinigameAnimation a in Sum15MinigameAnimations)
+        foreach(SumItemsMinigameAnimation a in Sum15MinigameAnimations)
         {
             if(a == null)
             {
@@ -667,7 +667,7 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
         {
             // Start coordinates are read now, before anything moves, and stay fixed as the lerp
             // endpoints.
-            Sum15MinigameAnimations.Add(new Sum15MinigameAnimation(visualObject1, visualObject1_M, visualObject2, visualObject2_M, visualObject1.LayerComponentCoord, visualObject2.LayerComponentCoord, time));
+            Sum15MinigameAnimations.Add(new SumItemsMinigameAnimation(visualObject1, visualObject1_M, visualObject2, visualObject2_M, visualObject1.LayerComponentCoord, visualObject2.LayerComponentCoord, time));
             if(!string.IsNullOrEmpty(MoveStoneSound))
             {
                 AudioManager.PlaySound(MoveStoneSound);

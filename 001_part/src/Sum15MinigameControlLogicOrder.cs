@@ -2,7 +2,7 @@ using UnityEngine;
 public class Sum15MinigameControlLogicOrder : BaseGUILogicOrder
 {
     [SerializeField]
-    private Sum15MinigameComponent _sum15MinigameComp = null;
+    private SumItemsMinigameComponent _sum15MinigameComp = null;
 
     [SerializeField]
     private Sum15MinigameActionEnum _sum15MinigameAction;
@@ -19,7 +19,7 @@ public class Sum15MinigameControlLogicOrder : BaseGUILogicOrder
     [SerializeField]
     private string _overrideStoneIDValue = string.Empty;
 
-    public Sum15MinigameComponent Sum15MinigameComp
+    public SumItemsMinigameComponent Sum15MinigameComp
     {
         get
         {
@@ -126,7 +126,7 @@ public class Sum15MinigameControlLogicOrder : BaseGUILogicOrder
         if (!ComponentManager.RetrieveBaseGameComponent(Sum15MinigameComp.ArchitectureComponentID, out tempComp))
             return;
 
-        Sum15MinigameComponent targetComponent = tempComp as Sum15MinigameComponent;
+        SumItemsMinigameComponent targetComponent = tempComp as SumItemsMinigameComponent;
         if (targetComponent == null)
             return;
         Sum15MinigameComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as Sum15MinigameComponentLogic;

@@ -1,10 +1,10 @@
 /*
- * Minigame component that adds nothing to its base but requires SumItemsMinigameComponentLogic on
+ * Minigame component that adds nothing to its base but requires Sum15MinigameComponentLogic on
  * the same GameObject.
  */
 using UnityEngine;
 
-[RequireComponent(typeof(SumItemsMinigameComponentLogic))]
+[RequireComponent(typeof(Sum15MinigameComponentLogic))]
 [AddComponentMenu("AdventureGameExtension/ArchitectureComponents/ProjectWendigo/Minigames/SumItems/SumItemsMinigameComponent")]
 public class SumItemsMinigameComponent : BaseMinigameGameComponent
 {

@@ -129,7 +129,7 @@ public class SumItemsMinigameControlLogicOrder : BaseGUILogicOrder
         SumItemsMinigameComponent targetComponent = tempComp as SumItemsMinigameComponent;
         if (targetComponent == null)
             return;
-        SumItemsMinigameComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as SumItemsMinigameComponentLogic;
+        Sum15MinigameComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as Sum15MinigameComponentLogic;
         if (targetLogic == null)
             return;
 

@@ -36,7 +36,7 @@ public class SwapSequenceMinigameComponentLogic : BaseMinigameComponentLogic
     /// <summary>
     /// Pending swap animations, all timed from the same ElapsedTime.
     /// </summary>
-    private List<SwapSequenceAnimation> _swapStonesAnimations = new List<SwapSequenceAnimation>();
+    private List<SwapStonesAnimation> _swapStonesAnimations = new List<SwapStonesAnimation>();
     /// <summary>
     /// Seconds since the current batch of animations started; StartMovement resets it to 0.
     /// </summary>
@@ -245,7 +245,7 @@ public class SwapSequenceMinigameComponentLogic : BaseMinigameComponentLogic
     /// </summary>
     private bool AllSwapStonesAnimationsDone()
     {
-        foreach (SwapSequenceAnimation animation in SwapStonesAnimations)
+        foreach (SwapStonesAnimation animation in SwapStonesAnimations)
         {
             if (animation == null)
             {
@@ -467,7 +467,7 @@ public class SwapSequenceMinigameComponentLogic : BaseMinigameComponentLogic
         // queued.
         if (time > 0)
         {
-            SwapStonesAnimations.Add(new SwapSequenceAnimation(p1, p1_m, p2, p2_m, p1.LayerComponentCoord, p2.LayerComponentCoord, time));
+            SwapStonesAnimations.Add(new SwapStonesAnimation(p1, p1_m, p2, p2_m, p1.LayerComponentCoord, p2.LayerComponentCoord, time));
             if (!string.IsNullOrEmpty(MoveStoneSound)) 
             {
                 AudioManager.PlaySound(MoveStoneSound);
@@ -580,13 +580,13 @@ public class SwapSequenceMinigameComponentLogic : BaseMinigameComponentLogic
             _currentState = value;
         }
     }
-    public List<SwapSequenceAnimation> SwapStonesAnimations
+    public List<SwapStonesAnimation> SwapStonesAnimations
     {
         get
         {
             if (_swapStonesAnimations == null)
             {
-                _swapStonesAnimations = new List<SwapSequenceAnimation>();
+                _swapStonesAnimations = new List<SwapStonesAnimation>();
             }
             return _swapStonesAnimations;
         }

@@ -3,7 +3,7 @@ public class SwapStonesControlLogicOrder : BaseGUILogicOrder
 {
 
     [SerializeField]
-    private SwapStonesGameComponent _swapStonesGameComponent = null;
+    private SwapSequenceMinigameComponent _swapStonesGameComponent = null;
 
     [SerializeField]
     private bool _overideTime = false;
@@ -17,7 +17,7 @@ public class SwapStonesControlLogicOrder : BaseGUILogicOrder
     [SerializeField]
     private string _overrideStoneIDValue = string.Empty;
 
-    public SwapStonesGameComponent SwapStonesComponent
+    public SwapSequenceMinigameComponent SwapStonesComponent
     {
         get
         {
@@ -112,10 +112,10 @@ public class SwapStonesControlLogicOrder : BaseGUILogicOrder
         if (!ComponentManager.RetrieveBaseGameComponent(SwapStonesComponent.ArchitectureComponentID, out tempComp))
             return;
 
-        SwapStonesGameComponent targetComponent = tempComp as SwapStonesGameComponent;
+        SwapSequenceMinigameComponent targetComponent = tempComp as SwapSequenceMinigameComponent;
         if (targetComponent == null)
             return;
-        SwapStonesComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as SwapStonesComponentLogic;
+        SwapSequenceMinigameComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as SwapSequenceMinigameComponentLogic;
         if (targetLogic == null)
             return;
 

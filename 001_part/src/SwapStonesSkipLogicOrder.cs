@@ -2,9 +2,9 @@ using UnityEngine;
 public class SwapStonesSkipLogicOrder : BaseGUILogicOrder
 {
     [SerializeField]
-    private SwapStonesGameComponent _swapStonesGameComponent = null;
+    private SwapSequenceMinigameComponent _swapStonesGameComponent = null;
 
-    public SwapStonesGameComponent SwapStonesComponent
+    public SwapSequenceMinigameComponent SwapStonesComponent
     {
         get
         {
@@ -48,10 +48,10 @@ public class SwapStonesSkipLogicOrder : BaseGUILogicOrder
         if (!ComponentManager.RetrieveBaseGameComponent(SwapStonesComponent.ArchitectureComponentID, out tempComp))
             return;
 
-        SwapStonesGameComponent targetComponent = tempComp as SwapStonesGameComponent;
+        SwapSequenceMinigameComponent targetComponent = tempComp as SwapSequenceMinigameComponent;
         if (targetComponent == null)
             return;
-        SwapStonesComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as SwapStonesComponentLogic;
+        SwapSequenceMinigameComponentLogic targetLogic = targetComponent.ArchitectureComponentLogic as SwapSequenceMinigameComponentLogic;
         if (targetLogic == null)
             return;
 

@@ -7,7 +7,6 @@ using UnityEngine;
 
 using UnityEngine.Cloud.Analytics;
 
-using UnityEngine.SocialPlatforms;
 
 public class UnityAnalyticsIntegration : MonoBehaviour {
 

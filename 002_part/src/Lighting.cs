@@ -5,6 +5,18 @@ using System.Collections;
 [Serializable]
 public partial class Lighting : MonoBehaviour
 {
+	public Light lightPower;
+	public bool flashingFlg;
+	public bool lightOffFlg;
+	public bool lightKeepFlg;
+	public bool flashFlg;
+	public float lighting = 1f;
+	public float minLight;
+	public float keepTime;
+	public float flashTimer = 0.3f;
+	public float revOnTime;
+	public float keepOnTime;
+	
 	public virtual void Start() {
 		lightPower = this.light as Light;
 		StartCoroutine(flash());

@@ -4,6 +4,18 @@ using System;
 [Serializable]
 public partial class MeshAnime : MonoBehaviour
 {
+	public Material thisMaterial;
+	public float delay;
+	public float delayBck;
+	public float timer;
+	public float offsetSpd = 1f;
+	public float animeSpeed = 30f;
+	public int uvX;
+	public int uvY;
+	public bool offsetAnimeYFlg;
+	public bool onceFlg;
+	public Vector2 initOffset;
+	
 	public virtual void Start() {
 		thisMaterial = this.renderer.material;
 		delayBck = delay;

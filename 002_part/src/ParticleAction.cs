@@ -4,6 +4,15 @@ using System;
 [Serializable]
 public partial class ParticleAction : MonoBehaviour
 {
+	public Transform thisTrs;
+	public bool randomFlg;
+	public bool rotOffFlg;
+	public bool moveRndFlg;
+	public bool moveOnFlg;
+	public Vector3 setRot;
+	public Vector3 spdVec3;
+	public float speed = 5f;
+	
 	public virtual void Start() {
 		thisTrs = this.transform;
 		if (randomFlg) {

@@ -4,6 +4,8 @@ using System;
 [Serializable]
 public partial class ThisDestroy : MonoBehaviour
 {
+	public float time = 1f;
+	
 	public virtual void Start() {
 		Destroy(this.gameObject, time);
 		this.enabled = false;

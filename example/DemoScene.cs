@@ -1,0 +1,56 @@
+// The demo scene: a Game / Part / Room / Plane tree of templates holding a door, a lamp and a bell, and an
+// inventory, whose content is saved on quit.
+// Clicking the door prints, fades it to half alpha over half a second, then signals the lamp, which prints.
+using UnityEngine;
+using static SceneBuilder;
+
+public static class DemoScene
+{
+    public const string Name = "Demo";
+
+    /// <summary>Screen pixels (x from the left, y from the bottom) of each object's centre, for aiming clicks.</summary>
+    public static readonly (string id, int x, int y)[] ClickPoints = { ("Door", 400, 384), ("Lamp", 900, 500), ("Bell", 900, 200) };
+
+    public static void Build()
+    {
+        PlaneObjectVisual door = Template<PlaneObjectVisual>("Door", 200, 300, 400, 384);
+        PlaneObjectVisual lamp = Template<PlaneObjectVisual>("Lamp", 120, 120, 900, 268);
+        PlaneObjectVisual bell = Template<PlaneObjectVisual>("Bell", 100, 100, 900, 568);
+        foreach (PlaneObjectVisual po in new[] { door, lamp, bell })
+        {
+            po.CollisionDetection = true;
+            po.ClickThrough = false;
+        }
+
+        LogicGraph doorGraph = Graph(door, "DoorClick");
+        var click = Verifier(doorGraph, LeftClick());
+        var print = Order(doorGraph, Print("Door: clicked"));
+        var fade = Order(doorGraph, Make<ChangeAlphaLogicOrder>(o =>
+        {
+            o.AffectedObjectsCount = 1;
+            o.AffectedObjectsArray[0] = door;
+            o.ChangeDuration = 0.5f;
+            o.AlphaCurve = AnimationCurve.Linear(0f, 1f, 1f, 0.5f);
+        }));
+        var faded = Order(doorGraph, Print("Door: faded to half"));
+        var send = Order(doorGraph, Make<EventCreatorSignalLogicOrder>(o => { o.ArchitercureComponent = lamp; o.SignalString = "ring"; }));
+        Link(doorGraph, click, NodeSlotsFlags.S0, print);
+        Link(doorGraph, print, NodeSlotsFlags.S0, fade);
+        Link(doorGraph, fade, NodeSlotsFlags.S0, faded);
+        Link(doorGraph, faded, NodeSlotsFlags.S0, send);
+
+        LogicGraph lampGraph = Graph(lamp, "LampSignal");
+        Link(lampGraph, Verifier(lampGraph, Signal("ring")), NodeSlotsFlags.S0, Order(lampGraph, Print("Lamp: got the ring signal")));
+        Link(lampGraph, Verifier(lampGraph, LeftClick()), NodeSlotsFlags.S0, Order(lampGraph, Print("Lamp: clicked")));
+
+        LogicGraph bellGraph = Graph(bell, "BellClick");
+        Link(bellGraph, Verifier(bellGraph, LeftClick()), NodeSlotsFlags.S0, Order(bellGraph, Print("Bell: clicked")));
+
+        BaseGamePlane plane = Template<BaseGamePlane>("Plane", 1280, 768, 640, 384, door, lamp, bell);
+        BaseGameComponent room = Template<BaseGameComponent>("Room", 1280, 768, 640, 384, plane);
+        InventoryGameComponent inventory = Template<InventoryGameComponent>("Inventory", 1280, 100, 640, 718);
+        BaseGamePart part = Template<BaseGamePart>("Part", 1280, 768, 640, 384, room, inventory);
+        BaseGame game = Template<BaseGame>("Game", 1280, 768, 640, 384, part);
+        Managers(game);
+    }
+}

@@ -1,0 +1,54 @@
+// Unity stand-in (stubs/): Component, Behaviour and the legacy shortcut properties; written for this project, not Unity's code.
+using System;
+
+namespace UnityEngine
+{
+    public class Component : Object
+    {
+        [NonSerialized] internal GameObject gameObjectRef;
+
+        public GameObject gameObject { get { return gameObjectRef; } internal set { gameObjectRef = value; } }
+
+        public Transform transform { get { return gameObjectRef.transform; } }
+
+        public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
+
+        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
+
+        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
+
+        public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
+
+        public T[] GetComponents<T>() { return gameObjectRef.GetComponents<T>(); }
+
+        public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
+
+        public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
+
+        public Collider collider { get { return GetComponent<Collider>(); } }
+        public Renderer renderer { get { return GetComponent<Renderer>(); } }
+        public Camera camera { get { return GetComponent<Camera>(); } }
+        public Light light { get { return GetComponent<Light>(); } }
+        public AudioSource audio { get { return GetComponent<AudioSource>(); } }
+        public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
+    }
+
+    public class Behaviour : Component
+    {
+        [SerializeField] private bool m_Enabled = true;
+
+        public bool enabled
+        {
+            get { return m_Enabled; }
+            set
+            {
+                if (m_Enabled == value) return;
+                m_Enabled = value;
+                if (!gameObject.isAsset && gameObject.activeInHierarchy && Engine.IsAwake(this))
+                    Engine.Send(this, value ? "OnEnable" : "OnDisable");
+            }
+        }
+    }
+}

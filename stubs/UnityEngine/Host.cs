@@ -1,0 +1,68 @@
+// Unity stand-in (stubs/): Host — the host's own part: runs frames, feeds the mouse, keys and touches, registers scenes, quits.
+// Not part of Unity's API; the start program (example/) and the tests drive the game through it.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        /// <summary>GameObjects made while this is set are assets (prefabs): they never wake, update or load with a level.</summary>
+        public static bool CreatingAssets { get; set; }
+
+        /// <summary>Every line Debug wrote, in order.</summary>
+        public static readonly List<string> Log = new List<string>();
+
+        /// <summary>Makes an asset GameObject (a template), whatever CreatingAssets says.</summary>
+        public static GameObject NewAsset(string name, params Type[] components) { return new GameObject(name, true, components); }
+
+        /// <summary>Registers the builder that Application.LoadLevel runs for a level name.</summary>
+        public static void RegisterScene(string name, Action build) { Engine.scenes[name] = build; }
+
+        public static void SetMouse(float x, float y) { Input.mousePosition = new Vector3(x, y, 0f); }
+
+        public static void SetMouseButton(int button, bool pressed) { Input.buttons[button] = pressed; }
+
+        public static void SetKey(KeyCode key, bool pressed) { if (pressed) Input.keys.Add(key); else Input.keys.Remove(key); }
+
+        /// <summary>The characters typed during the next frame.</summary>
+        public static void Type(string text) { Input.inputString = text; }
+
+        public static void SetTouches(params Touch[] touches) { Input.touches = touches; }
+
+        /// <summary>Runs one frame: Start for new scripts, Update, coroutines, LateUpdate, OnGUI, then deferred destroys.</summary>
+        public static void Frame(float deltaTime)
+        {
+            Time.BeginFrame(deltaTime);
+            Input.BeginFrame();
+            Engine.RunFrame();
+            Input.inputString = "";
+        }
+
+        public static void Frames(int count, float deltaTime) { for (int i = 0; i < count; i++) Frame(deltaTime); }
+
+        /// <summary>Presses and releases a mouse button at a screen point over a few frames.</summary>
+        public static void Click(float x, float y, float deltaTime, int button = 0)
+        {
+            SetMouse(x, y);
+            Frame(deltaTime);
+            SetMouseButton(button, true);
+            Frame(deltaTime);
+            SetMouseButton(button, false);
+            Frame(deltaTime);
+        }
+
+        /// <summary>Sends OnApplicationQuit to every object, as the engine does when the player quits.</summary>
+        public static void Quit() { Engine.SendToAll("OnApplicationQuit"); }
+
+        /// <summary>Destroys everything and resets time and input, so that a test starts from nothing.</summary>
+        public static void Reset()
+        {
+            Engine.Reset();
+            Time.Reset();
+            Input.Reset();
+            Log.Clear();
+            CreatingAssets = false;
+        }
+    }
+}

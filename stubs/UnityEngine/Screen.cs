@@ -1,0 +1,58 @@
+// Unity stand-in (stubs/): Screen, SleepTimeout, SystemInfo, PlayerPrefs, Cursor and Handheld as plain state.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public static class Screen
+    {
+        public static int width { get; set; } = 1280;
+        public static int height { get; set; } = 768;
+        public static bool fullScreen { get; set; }
+        public static bool lockCursor { get; set; }
+        public static int sleepTimeout { get; set; }
+    }
+
+    public static class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceUniqueIdentifier { get; set; } = System.Environment.MachineName;
+    }
+
+    public static class PlayerPrefs
+    {
+        private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
+
+        public static void SetString(string key, string value) { values[key] = value; }
+        public static string GetString(string key) { string v; return values.TryGetValue(key, out v) ? v : ""; }
+        public static bool HasKey(string key) { return values.ContainsKey(key); }
+        public static void DeleteAll() { values.Clear(); }
+    }
+
+    public enum CursorMode { Auto, ForceSoftware }
+
+    public static class Cursor
+    {
+        public static Texture2D texture { get; private set; }
+        public static Vector2 hotspot { get; private set; }
+        public static CursorMode mode { get; private set; }
+
+        public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode)
+        {
+            Cursor.texture = texture;
+            Cursor.hotspot = hotspot;
+            mode = cursorMode;
+        }
+    }
+
+    public static class Handheld
+    {
+        public static bool activityIndicator { get; private set; }
+        public static void StartActivityIndicator() { activityIndicator = true; }
+        public static void StopActivityIndicator() { activityIndicator = false; }
+    }
+}
