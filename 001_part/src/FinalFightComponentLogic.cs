@@ -308,7 +308,7 @@ using System.Linq;
 				}
 			if (descriptor.symbolObjectPair2 == null)
 				{
-					Debug.LogWarning ("In FinalFightDescriptor is symbolObjectPair1 is null ");
+					Debug.LogWarning ("In FinalFightDescriptor is symbolObjectPair2 is null ");
 					return false;
 				}
 

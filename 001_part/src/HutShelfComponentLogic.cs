@@ -80,7 +80,7 @@ public class HutShelfComponentLogic : BaseMinigameComponentLogic
 		}		
 		if(descriptor.symbolObjectPair2==null)
 		{
-			Debug.LogWarning("In HutShelfDescriptor is symbolSelectorPair2 is null ");
+			Debug.LogWarning("In HutShelfDescriptor is symbolObjectPair2 is null ");
 			return false;	
 		}	
 		return true;
