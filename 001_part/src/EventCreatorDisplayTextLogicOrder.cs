@@ -133,6 +133,7 @@ public class EventCreatorDisplayTextLogicOrder : BaseGUILogicOrder
 		copy.TextToDisplay = this.TextToDisplay;
 		copy.TextAsKey = this.TextAsKey;
 		copy.DisplayDuration = this.DisplayDuration;
+		copy.UseDurationAlg = this.UseDurationAlg;
 
 		return copy;
 	}

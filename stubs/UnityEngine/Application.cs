@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public static int targetFrameRate { get; set; }
 
-        public static bool isQuitting { get; private set; }
+        public static bool isQuitting { get; internal set; }
 
         /// <summary>Every URL the game asked to open, in order.</summary>
         public static readonly List<string> openedURLs = new List<string>();

@@ -62,6 +62,7 @@ namespace UnityEngine
             Time.Reset();
             Input.Reset();
             Log.Clear();
+            Application.isQuitting = false;
             CreatingAssets = false;
         }
     }
