@@ -16,10 +16,6 @@ namespace SPlugins.MovieTexture
 
         protected AbstractMovieTextureComponent() {}
 
-        public IJavaObject JavaObject { get { return _javaObject; } }
-        public IEditorMovieTextureProxy EditorProxy { get { return _editorProxy; } }
-        public int NativeTextureID { get { return _nativeTextureID; } }
-
         protected abstract IJavaObject InstanceJavaObject();
         protected abstract IEditorMovieTextureProxy InstanceEditorMovieTexture();
         protected abstract int GetNativeMovieTexutreID();
