@@ -838,7 +838,7 @@ public class InventoryComponentLogic : GraphicArchitectureComponentLogic
 
             ActualInventoryItems.Clear();
 
-            InventoryOffset = int.Parse(br.ReadLine());
+            int savedOffset = int.Parse(br.ReadLine());
 
             //legth:
             int legth = int.Parse(br.ReadLine());
@@ -862,6 +862,7 @@ public class InventoryComponentLogic : GraphicArchitectureComponentLogic
                 }
             }
 
+            InventoryOffset = savedOffset;//clamped against the loaded items
             return;
         }
         catch
