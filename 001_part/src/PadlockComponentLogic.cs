@@ -77,7 +77,8 @@ public class PadlockComponentLogic : BaseMinigameComponentLogic
 	}
 
 	/// <summary>
-	/// Shows the current state's visual of every item and hides the others at once.
+	/// Takes each state visual's scene instance (found by ID), shows the current state's visual of
+	/// every item and hides the others at once.
 	/// </summary>
 	public override void StartNewMinigameGame()
 	{
@@ -86,6 +87,7 @@ public class PadlockComponentLogic : BaseMinigameComponentLogic
 		{
 			for (int i = 0; i < item.StateObjects.Count; i++)
 			{
+				item.StateObjects[i] = GeneralCommands.Get_PlaneObjectVisual_FromScene(item.StateObjects[i].ArchitectureComponentID);
 				item.StateObjects[i].PlaneObjectAlpha = (i == item.CurrentState)
 					? StateAlphaAnimationTurningOn.Evaluate(1)
 					: StateAlphaAnimationTurningOff.Evaluate(1);

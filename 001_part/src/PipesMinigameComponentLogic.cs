@@ -58,6 +58,20 @@ public class PipesMinigameComponentLogic : BaseMinigameComponentLogic
     }
 
     /// <summary>
+    /// Takes each pipe's scene instance, found by ID, in place of the authored reference.
+    /// </summary>
+    public override void Start()
+    {
+        base.Start();
+        foreach (PipesMinigameDescriptor pipe in Pipes)
+        {
+            PlaneObject scenePipe;
+            ComponentManager.RetrievePlaneObject(pipe.Pipe.ArchitectureComponentID, out scenePipe);
+            pipe.Pipe = scenePipe;
+        }
+    }
+
+    /// <summary>
     /// Advances every turning pipe; a time of 0 finishes on the first update.
     /// </summary>
     public override void Update()

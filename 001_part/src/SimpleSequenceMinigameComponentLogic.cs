@@ -117,6 +117,13 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 		private set { _elapsedTime = value; }
 	}
 
+	/// <summary>
+	/// Whether a click on an already lit button resets the sequence instead of being ignored.
+	/// </summary>
+	protected virtual bool LitSegmentResets {
+		get { return false; }
+	}
+
 	public override void Start ()
 	{
 		base.Start ();
@@ -131,7 +138,8 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 	}
 
 	/// <summary>
-	/// Clears every lit state and shows every indicator in its off state at once.
+	/// Clears every lit state, takes each indicator's scene instance (found by ID) and shows every
+	/// indicator in its off state at once.
 	/// </summary>
 	public override void StartNewMinigameGame ()
 	{
@@ -139,6 +147,7 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 		Animations.Clear ();
 		foreach (var item in SequenceSegments) {
 			item.ActiveValue = false;
+			item.ControllObject = GeneralCommands.Get_PlaneObjectVisual_FromScene (item.ControllObject.ArchitectureComponentID);
 			item.ControllObject.PlaneObjectAlpha
 				= ButtonControllAlphaAnimationTurningOff.Evaluate (1);
 		}
@@ -158,14 +167,15 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 	}
 
 	/// <summary>
-	/// Click handler: unknown IDs and already lit buttons are ignored. The button whose
-	/// SequenceOrder equals the number of lit entries lights up; any other, or an ignored one,
-	/// resets. Fades still running from an earlier press jump to their end first.
+	/// Click handler: unknown IDs are ignored, and so are already lit buttons unless
+	/// LitSegmentResets. The button whose SequenceOrder equals the number of lit entries lights
+	/// up; any other, or an ignored one, resets. Fades still running from an earlier press jump to
+	/// their end first.
 	/// </summary>
 	public virtual void SequenceSegmentAction (string componentID)
 	{
 		var desc = FindDescriptorByButtonID (componentID);
-		if (desc == null || desc.ActiveValue) {
+		if (desc == null || (desc.ActiveValue && !LitSegmentResets)) {
 			return;
 		}
 		RunAnimations (true);

@@ -122,6 +122,7 @@ public class TokkensMinigameComponentLogic : BaseMinigameComponentLogic
         to.Value = from.Value;
         from.Token = null;
         from.Value = TokkensMinigameObjectValueEnum.Empty;
-        to.Token.ArchitectureComponentLogic.ExecuteLogicOrder(GeneralCommands.CreateChangeCoordsLogicOrderOverTime(to.Token, time, MoveAnimationCurve, MoveAnimationCurve, to.Place.LayerComponentCoord));
+        // Run by this logic, the order moves the token's scene instance, which it finds by ID.
+        ExecuteLogicOrder(GeneralCommands.CreateChangeCoordsLogicOrderOverTime(to.Token, time, MoveAnimationCurve, MoveAnimationCurve, to.Place.LayerComponentCoord));
     }
 }
