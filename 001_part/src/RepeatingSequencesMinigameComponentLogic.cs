@@ -52,7 +52,7 @@ public class RepeatingSequencesMinigameComponentLogic : BaseMinigameComponentLog
     /// Passed as both curve arguments of every move order this class creates.
     /// </summary>
     [SerializeField]
-    private AnimationCurve _animationCurve = AnimationCurve.Linear(0, 0, 1, 0);
+    private AnimationCurve _animationCurve = AnimationCurve.Linear(0, 0, 1, 1);
     [SerializeField]
     private float _animationTime = 0.25f;
 
