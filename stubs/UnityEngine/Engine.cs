@@ -89,10 +89,9 @@ namespace UnityEngine
             foreach (Component c in live)
                 if (c is MonoBehaviour && Runs(c) && started.Add(c)) Send(c, "Start");
             foreach (Component c in live) if (c is MonoBehaviour && Runs(c) && started.Contains(c)) Send(c, "Update");
-            StepCoroutines(false);
+            StepCoroutines();
             foreach (Component c in live) if (c is MonoBehaviour && Runs(c) && started.Contains(c)) Send(c, "LateUpdate");
             foreach (Component c in LiveComponents()) if (c is MonoBehaviour && Runs(c) && started.Contains(c)) Send(c, "OnGUI");
-            StepCoroutines(true);
             ProcessDestroys();
         }
 
@@ -139,17 +138,16 @@ namespace UnityEngine
                 else if (y is AsyncOperation op) co.waitUntil = () => op.isDone;
                 else if (y is WWW www) co.waitUntil = () => www.isDone;
                 else if (y is IEnumerator nested) { co.stack.Push(nested); continue; }
-                co.endOfFrame = y is WaitForEndOfFrame;
                 return;
             }
             Finish(co);
         }
 
-        private static void StepCoroutines(bool endOfFrame)
+        private static void StepCoroutines()
         {
             foreach (Coroutine co in coroutines.ToArray())
             {
-                if (co.done || co.endOfFrame != endOfFrame) continue;
+                if (co.done) continue;
                 if (co.owner == null || !co.owner.gameObject.activeInHierarchy) { Finish(co); continue; }
                 if (co.started == Time.frameCount) continue;
                 if (co.waitUntil != null ? !co.waitUntil() : Time.time < co.resumeAt) continue;

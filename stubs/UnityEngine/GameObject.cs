@@ -15,7 +15,7 @@ namespace UnityEngine
 
         public GameObject(string name) : this(name, new Type[0]) { }
 
-        public GameObject(string name, params Type[] components) : this(name, Host.CreatingAssets, components) { }
+        public GameObject(string name, params Type[] components) : this(name, false, components) { }
 
         internal GameObject(string name, bool asset, params Type[] types)
         {

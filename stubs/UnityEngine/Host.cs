@@ -7,13 +7,10 @@ namespace UnityEngine
 {
     public static class Host
     {
-        /// <summary>GameObjects made while this is set are assets (prefabs): they never wake, update or load with a level.</summary>
-        public static bool CreatingAssets { get; set; }
-
         /// <summary>Every line Debug wrote, in order.</summary>
         public static readonly List<string> Log = new List<string>();
 
-        /// <summary>Makes an asset GameObject (a template), whatever CreatingAssets says.</summary>
+        /// <summary>Makes an asset GameObject (a template, like a prefab): it never wakes, updates or goes with a level; Instantiate makes live copies.</summary>
         public static GameObject NewAsset(string name, params Type[] components) { return new GameObject(name, true, components); }
 
         /// <summary>Registers the builder that Application.LoadLevel runs for a level name.</summary>
@@ -63,7 +60,6 @@ namespace UnityEngine
             Input.Reset();
             Log.Clear();
             Application.isQuitting = false;
-            CreatingAssets = false;
         }
     }
 }

@@ -50,9 +50,7 @@ namespace UnityEngine
         public static bool GetMouseButton(int button) { return buttonsNow[button]; }
         public static bool GetMouseButtonDown(int button) { return buttonsNow[button] && !buttonsBefore[button]; }
         public static bool GetMouseButtonUp(int button) { return !buttonsNow[button] && buttonsBefore[button]; }
-        public static bool GetKey(KeyCode key) { return keysNow.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return keysNow.Contains(key) && !keysBefore.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !keysNow.Contains(key) && keysBefore.Contains(key); }
         public static Touch GetTouch(int index) { return touches[index]; }
     }
 }

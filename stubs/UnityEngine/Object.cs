@@ -43,8 +43,6 @@ namespace UnityEngine
             return copy;
         }
 
-        public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Instantiate(original); }
-
         public static void Destroy(Object obj) { Engine.QueueDestroy(obj, 0f); }
 
         public static void Destroy(Object obj, float t) { Engine.QueueDestroy(obj, t); }

@@ -6,8 +6,6 @@ namespace UnityEngine
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
         public static int frameCount { get; private set; }
-        public static float timeScale { get; set; } = 1f;
-        public static float realtimeSinceStartup { get { return time; } }
         internal static float levelLoadTime;
 
         public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }

@@ -39,10 +39,6 @@ namespace UnityEngine
 
         public Transform root { get { return _parent == null ? this : _parent.root; } }
 
-        public int childCount { get { return children.Count; } }
-
-        public Transform GetChild(int index) { return children[index]; }
-
         public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
@@ -80,8 +76,6 @@ namespace UnityEngine
         }
 
         public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
-
-        public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value.x, value.y, value.z); } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 

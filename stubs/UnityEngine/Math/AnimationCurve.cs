@@ -55,13 +55,5 @@ namespace UnityEngine
                 new Keyframe(timeStart, valueStart, slope, slope),
                 new Keyframe(timeEnd, valueEnd, slope, slope));
         }
-
-        /// S-shaped curve from (timeStart, valueStart) to (timeEnd, valueEnd), flat at both ends.
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(
-                new Keyframe(timeStart, valueStart, 0f, 0f),
-                new Keyframe(timeEnd, valueEnd, 0f, 0f));
-        }
     }
 }
