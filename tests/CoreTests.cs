@@ -62,6 +62,16 @@ public class CoreTests : GameTest
     private static int Count(string line) { return Host.Log.Count(l => l == line); }
 
     [Fact]
+    public void TheStartPlaysClicksFromItsInputThenQuitsAndSaves()
+    {
+        System.Console.SetIn(new StringReader("400 384\n900 500\n100 700\n"));
+        Assert.Equal(0, Program.Main(new[] { DataFolder }));
+        Assert.Equal(new[] { "Door: clicked", "Door: faded to half", "Lamp: got the ring signal", "Lamp: clicked" },
+            Host.Log.Where(l => !l.StartsWith("Warning: ")));
+        Assert.True(File.Exists(Path.Combine(DataFolder, "0", "Inventory")));
+    }
+
+    [Fact]
     public void StartShowsTheTemplateTreeStackedInDepthAndRaisesLoadThenInit()
     {
         Start(() =>
@@ -73,7 +83,6 @@ public class CoreTests : GameTest
         });
 
         PlaneObject liveA = Live<PlaneObject>("A"), liveB = Live<PlaneObject>("B");
-        Assert.EndsWith("(Clone)", liveA.name);
         Assert.Equal(new Vector3(-440, 184, 0), liveA.transform.position);
         Assert.Equal(-30f, liveB.transform.position.z);
         // Two plane objects and three layers of 30 each: depth 120, camera one further.

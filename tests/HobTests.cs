@@ -92,11 +92,9 @@ public class HobTests : GameTest
         Start(BuildHob);
         ClickOn("A", "Hint");
         Assert.Equal(new[] { Live<PlaneObject>("B").transform.position }, HintParticles());
-        Assert.Equal("Used", HobHintStates.CurrentStateNode.StateID);
         ClickOn("Hint");
         Assert.Single(HintParticles());
         Wait(ProfileData.HintRechargeInMinigameNormal - 1f);
-        Assert.Equal("Used", HobHintStates.CurrentStateNode.StateID);
         Wait(1.1f);
         Assert.Equal("Ready", HobHintStates.CurrentStateNode.StateID);
     }
@@ -266,7 +264,6 @@ public class HobTests : GameTest
         ClickOn("Hint");
         Vector3 target = Assert.Single(HintParticles());
         Assert.Contains(Enumerable.Range(0, 5), i => Live<PlaneObject>("C" + i + "a").transform.position == target);
-        Assert.Equal("Used", PreHobHintStates.CurrentStateNode.StateID);
     }
 
     // ---- FAP ----

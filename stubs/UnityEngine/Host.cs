@@ -52,7 +52,7 @@ namespace UnityEngine
         /// <summary>Sends OnApplicationQuit to every object, as the engine does when the player quits.</summary>
         public static void Quit() { Engine.SendToAll("OnApplicationQuit"); }
 
-        /// <summary>Destroys everything and resets time and input, so that a test starts from nothing.</summary>
+        /// <summary>Destroys everything and resets time, input and the engine's state, so that a test starts from nothing.</summary>
         public static void Reset()
         {
             Engine.Reset();
@@ -60,6 +60,11 @@ namespace UnityEngine
             Input.Reset();
             Log.Clear();
             Application.isQuitting = false;
+            Application.openedURLs.Clear();
+            Cursor.SetCursor(null, Vector2.zero, CursorMode.Auto);
+            GUI.matrix = Matrix4x4.identity;
+            GUI.color = Color.white;
+            PlayerPrefs.DeleteAll();
         }
     }
 }
