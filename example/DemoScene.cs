@@ -8,9 +8,6 @@ public static class DemoScene
 {
     public const string Name = "Demo";
 
-    /// <summary>Screen pixels (x from the left, y from the bottom) of each object's centre, for aiming clicks.</summary>
-    public static readonly (string id, int x, int y)[] ClickPoints = { ("Door", 400, 384), ("Lamp", 900, 500), ("Bell", 900, 200) };
-
     public static void Build()
     {
         PlaneObjectVisual door = Template<PlaneObjectVisual>("Door", 200, 300, 400, 384);

@@ -23,7 +23,7 @@ public class VisualTests : GameTest
         po.CollisionDetection = true;
         po.ClickThrough = false;
         GameObject child = Host.NewAsset(id + "Renderer", typeof(PlaneMovieTextureObjectControll));
-        child.GetComponent<Renderer>().sharedMaterial = new Material("plain");
+        child.GetComponent<Renderer>().sharedMaterial = new Material("Properties { _MainTex (\"Texture\", 2D) _Color (\"Tint\", Color) _Glow (\"Glow\", Float) }");
         child.transform.SetParent(po.transform, false);
         return po;
     }

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-
 public class AsyncLoadUnitySceneByActiveProfileLogicOrder : BaseGUILogicOrder
 {
     [SerializeField]

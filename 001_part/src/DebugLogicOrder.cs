@@ -2,7 +2,6 @@ using System;
 
 using UnityEngine;
 
-
 public class DebugLogicOrder : BaseGUILogicOrder
 {
     [SerializeField]

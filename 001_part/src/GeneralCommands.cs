@@ -1,7 +1,5 @@
 using UnityEngine;
 
-
-
 public static class GeneralCommands 
 {
 	#region public bool getFromComponentManager commands

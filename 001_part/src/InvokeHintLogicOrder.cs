@@ -1,7 +1,5 @@
 using UnityEngine;
 
-
-
 public class InvokeHintLogicOrder : BaseGUILogicOrder
 {
     [SerializeField]

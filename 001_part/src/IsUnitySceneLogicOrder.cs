@@ -2,8 +2,6 @@ using System;
 
 using UnityEngine;
 
-
-
 public class IsUnitySceneLogicOrder : BaseGUILogicOrder
 {
     [SerializeField]

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-
 public class LoadUnitySceneByActiveProfileLogicOrder : BaseGUILogicOrder
 {
 /// <summary>

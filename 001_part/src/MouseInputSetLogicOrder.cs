@@ -1,6 +1,5 @@
 using UnityEngine;
 
-
 /// <summary>
 /// Mouse input manipulator logic order
 /// </summary>

@@ -34,4 +34,12 @@ public class PlaneTextureObject : PlaneObjectVisual {
             }
         }
     }
+
+    protected override void Start() {
+        base.Start();
+
+        // The renderer gets the stored tiling and offset once the object is in the scene.
+        TextureTiling = TextureTiling;
+        TextureOffset = TextureOffset;
+    }
 }

@@ -10,10 +10,10 @@ public partial class Lighting : MonoBehaviour
 	public bool lightOffFlg;
 	public bool lightKeepFlg;
 	public bool flashFlg;
-	public float lighting = 1f;
+	public float lighting;
 	public float minLight;
 	public float keepTime;
-	public float flashTimer = 0.3f;
+	public float flashTimer;
 	public float revOnTime;
 	public float keepOnTime;
 	

@@ -8,8 +8,8 @@ public partial class MeshAnime : MonoBehaviour
 	public float delay;
 	public float delayBck;
 	public float timer;
-	public float offsetSpd = 1f;
-	public float animeSpeed = 30f;
+	public float offsetSpd;
+	public float animeSpeed;
 	public int uvX;
 	public int uvY;
 	public bool offsetAnimeYFlg;

@@ -11,7 +11,7 @@ public partial class ParticleAction : MonoBehaviour
 	public bool moveOnFlg;
 	public Vector3 setRot;
 	public Vector3 spdVec3;
-	public float speed = 5f;
+	public float speed;
 	
 	public virtual void Start() {
 		thisTrs = this.transform;

@@ -4,7 +4,7 @@ using System;
 [Serializable]
 public partial class ThisDestroy : MonoBehaviour
 {
-	public float time = 1f;
+	public float time;
 	
 	public virtual void Start() {
 		Destroy(this.gameObject, time);

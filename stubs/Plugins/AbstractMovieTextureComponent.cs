@@ -10,12 +10,6 @@ namespace SPlugins.MovieTexture
     /// </summary>
     public abstract class AbstractMovieTextureComponent : MonoBehaviour
     {
-        private IJavaObject _javaObject;
-        private IEditorMovieTextureProxy _editorProxy;
-        private int _nativeTextureID;
-
-        protected AbstractMovieTextureComponent() {}
-
         protected abstract IJavaObject InstanceJavaObject();
         protected abstract IEditorMovieTextureProxy InstanceEditorMovieTexture();
         protected abstract int GetNativeMovieTexutreID();
@@ -23,10 +17,10 @@ namespace SPlugins.MovieTexture
         private void Start()
         {
             if (Application.platform == RuntimePlatform.Android)
-                _javaObject = InstanceJavaObject();
+                InstanceJavaObject();
             else
-                _editorProxy = InstanceEditorMovieTexture();
-            _nativeTextureID = GetNativeMovieTexutreID();
+                InstanceEditorMovieTexture();
+            GetNativeMovieTexutreID();
         }
     }
 }

@@ -5,11 +5,5 @@ namespace SPlugins.MovieTexture
     /// <summary>A Java object on the device: created from a class name, then called by method name.</summary>
     public interface IJavaObject
     {
-        void Initialize(string className_, params object[] args_);
-        ReturnType Call<ReturnType>(string methodName_, params object[] args_);
-        void Call(string methodName_, params object[] args_);
-        void CallStatic(string methodName_, params object[] args_);
-        ReturnType CallStatic<ReturnType>(string methodName_, params object[] args_);
-        void Dispose();
     }
 }

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
@@ -16,18 +17,29 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
     }
 
-    /// <summary>A material with named colours, floats, vectors and textures; with no shaders here, every property exists.</summary>
+    /// <summary>A material with named colours, floats, vectors and textures; its shader source declares which properties it has.</summary>
     public class Material : Object
     {
         private readonly Dictionary<string, object> _properties = new Dictionary<string, object>();
+        private readonly HashSet<string> _declared = new HashSet<string>();
 
-        public Material(string shader) { name = shader; }
+        /// <summary>A material from shader source: each "_Name (" in it declares a property, as in a Properties block.</summary>
+        public Material(string contents)
+        {
+            name = contents;
+            foreach (Match m in Regex.Matches(contents, @"(_\w+)\s*\(")) _declared.Add(m.Groups[1].Value);
+        }
 
-        public Material(Material source) { name = source.name; _properties = new Dictionary<string, object>(source._properties); }
+        public Material(Material source)
+        {
+            name = source.name;
+            _properties = new Dictionary<string, object>(source._properties);
+            _declared = source._declared;
+        }
 
         private T Get<T>(string key, T fallback) { object v; return _properties.TryGetValue(key, out v) ? (T)v : fallback; }
 
-        public bool HasProperty(string propertyName) { return true; }
+        public bool HasProperty(string propertyName) { return _declared.Contains(propertyName); }
         public void SetColor(string propertyName, Color color) { _properties[propertyName] = color; }
         public Color GetColor(string propertyName) { return Get(propertyName, Color.white); }
         public void SetFloat(string propertyName, float value) { _properties[propertyName] = value; }
@@ -42,9 +54,7 @@ namespace UnityEngine
         public Vector2 GetTextureScale(string propertyName) { return Get(propertyName + "_Scale", Vector2.one); }
 
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-        public Vector2 mainTextureScale { get { return GetTextureScale("_MainTex"); } set { SetTextureScale("_MainTex", value); } }
     }
 
     public class TextAsset : Object

@@ -39,7 +39,6 @@ namespace UnityEngine
         {
             GameObject copy = new GameObject(source.name, false);
             copy.layer = source.layer;
-            copy.tag = source.tag;
             if (!source.activeSelf) copy.SetActive(false);
             map[source] = copy;
             map[source.transform] = copy.transform;
@@ -88,7 +87,8 @@ namespace UnityEngine
                 return map.TryGetValue(obj, out mapped) ? mapped : value;
             }
             Type type = value.GetType();
-            if (type.IsPrimitive || type.IsEnum || value is string || type.Assembly == typeof(Object).Assembly) return value;
+            if (type.IsPrimitive || type.IsEnum || value is string || type.IsValueType && type.Assembly == typeof(Object).Assembly) return value;
+            if (value is AnimationCurve curve) return new AnimationCurve(curve.keys);
             if (depth > 7) return Skip;
             if (value is Array array)
             {

@@ -13,8 +13,6 @@ namespace UnityEngine
 
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
 
-        public string tag { get { return gameObjectRef.tag; } set { gameObjectRef.tag = value; } }
-
         public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
 
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox, Depth }
 
     public class Camera : Behaviour
     {
@@ -58,16 +58,9 @@ namespace UnityEngine
         public bool loop;
         public float pan;
         public float volume = 1f;
-        public bool playOnAwake;
-        private float _startTime = -1f;
 
-        public bool isPlaying
-        {
-            get { return _startTime >= 0f && (loop || (clip != null && Time.time - _startTime < clip.length)); }
-        }
-
-        public void Play() { _startTime = Time.time; }
-        public void Stop() { _startTime = -1f; }
+        /// <summary>There is no sound device here: playing changes nothing.</summary>
+        public void Play() { }
     }
 
     public class Renderer : Component
@@ -131,7 +124,6 @@ namespace UnityEngine
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
         public float distance { get; internal set; }
-        public Transform transform { get { return collider == null ? null : collider.transform; } }
     }
 
     public static class Physics

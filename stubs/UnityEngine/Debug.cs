@@ -16,6 +16,5 @@ namespace UnityEngine
         public static void LogWarning(object message) { Write("Warning: ", message); }
         public static void LogError(object message) { Write("Error: ", message); }
         public static void LogException(Exception exception) { Write("Exception: ", exception); }
-        public static void DrawLine(Vector3 start, Vector3 end) { }
     }
 }

@@ -91,6 +91,7 @@ namespace UnityEngine
             foreach (Component c in live) if (c is MonoBehaviour && Runs(c) && started.Contains(c)) Send(c, "Update");
             StepCoroutines();
             foreach (Component c in live) if (c is MonoBehaviour && Runs(c) && started.Contains(c)) Send(c, "LateUpdate");
+            GUI.labels.Clear();
             foreach (Component c in LiveComponents()) if (c is MonoBehaviour && Runs(c) && started.Contains(c)) Send(c, "OnGUI");
             ProcessDestroys();
         }

@@ -7,8 +7,8 @@ namespace UnityEngine
 
     public class GUISkin : Object
     {
-        public GUIStyle verticalSlider { get; set; } = new GUIStyle();
-        public GUIStyle verticalSliderThumb { get; set; } = new GUIStyle();
+        public GUIStyle verticalSlider { get; } = new GUIStyle();
+        public GUIStyle verticalSliderThumb { get; } = new GUIStyle();
     }
 
     public static class GUI
@@ -17,7 +17,7 @@ namespace UnityEngine
         public static GUISkin skin { get; set; } = new GUISkin();
         public static Color color { get; set; } = Color.white;
 
-        /// <summary>The labels drawn in the last OnGUI calls, newest last.</summary>
+        /// <summary>The labels drawn in this frame's OnGUI calls.</summary>
         public static readonly List<string> labels = new List<string>();
 
         /// <summary>The mouse in GUI space: origin top left, through the inverse of GUI.matrix.</summary>
@@ -31,7 +31,6 @@ namespace UnityEngine
         public static void Label(Rect position, string text)
         {
             labels.Add(text);
-            if (labels.Count > 100) labels.RemoveAt(0);
         }
 
         public static float VerticalSlider(Rect position, float value, float topValue, float bottomValue)

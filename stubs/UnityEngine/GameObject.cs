@@ -30,11 +30,7 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)components[0]; } }
 
-        public GameObject gameObject { get { return this; } }
-
         public int layer { get; set; }
-
-        public string tag { get; set; }
 
         public bool activeSelf { get { return _activeSelf; } }
 
@@ -54,8 +50,8 @@ namespace UnityEngine
         {
             for (Type t = type; t != null; t = t.BaseType)
                 foreach (RequireComponent rc in t.GetCustomAttributes(typeof(RequireComponent), false))
-                    foreach (Type required in new[] { rc.m_Type0, rc.m_Type1, rc.m_Type2 })
-                        if (required != null && !required.IsAbstract && GetComponent(required) == null) AddComponent(required);
+                    foreach (Type required in rc.required)
+                        if (!required.IsAbstract && GetComponent(required) == null) AddComponent(required);
             Component c = (Component)Activator.CreateInstance(type, true);
             c.gameObject = this;
             components.Add(c);

@@ -25,8 +25,6 @@ namespace UnityEngine
         /// <summary>The characters typed during the next frame.</summary>
         public static void Type(string text) { Input.inputString = text; }
 
-        public static void SetTouches(params Touch[] touches) { Input.touches = touches; }
-
         /// <summary>Runs one frame: Start for new scripts, Update, coroutines, LateUpdate, OnGUI, then deferred destroys.</summary>
         public static void Frame(float deltaTime)
         {

@@ -1,19 +1,17 @@
-// Unity stand-in (stubs/): Input — mouse, keys and touches as Host sets them for each frame; written for this project, not Unity's code.
+// Unity stand-in (stubs/): Input — mouse and keys as Host sets them for each frame, no touch screen (no touches); written for this project, not Unity's code.
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, Backspace = 8, Return = 13, Escape = 27, Space = 32, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { None = 0, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public int tapCount { get; set; }
-        public TouchPhase phase { get; set; }
+        public Vector2 position { get; }
+        public int tapCount { get; }
+        public TouchPhase phase { get; }
     }
 
     public static class Input
@@ -24,7 +22,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysNow = new HashSet<KeyCode>();
-        internal static Touch[] touches = new Touch[0];
+        private static readonly Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; internal set; }
         public static string inputString { get; internal set; } = "";
@@ -42,7 +40,6 @@ namespace UnityEngine
         {
             for (int i = 0; i < 3; i++) { buttons[i] = buttonsBefore[i] = buttonsNow[i] = false; }
             keys.Clear(); keysBefore.Clear(); keysNow.Clear();
-            touches = new Touch[0];
             mousePosition = Vector3.zero;
             inputString = "";
         }

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Flags]
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    public enum HideFlags { None = 0, NotEditable = 1, HideAndDontSave = 2 }
 
     public class Object
     {
@@ -24,8 +24,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) { return !(a == b); }
-
-        public static implicit operator bool(Object o) { return o != null; }
 
         public override bool Equals(object o) { return o is Object other ? this == other : (o == null && destroyed); }
 

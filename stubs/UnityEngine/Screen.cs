@@ -15,7 +15,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public static class SystemInfo
@@ -28,7 +27,6 @@ namespace UnityEngine
         private static readonly Dictionary<string, string> values = new Dictionary<string, string>();
 
         public static void SetString(string key, string value) { values[key] = value; }
-        public static string GetString(string key) { string v; return values.TryGetValue(key, out v) ? v : ""; }
         public static bool HasKey(string key) { return values.ContainsKey(key); }
         public static void DeleteAll() { values.Clear(); }
     }

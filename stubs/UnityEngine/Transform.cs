@@ -1,10 +1,9 @@
 // Unity stand-in (stubs/): Transform — a hierarchy of local position, rotation and scale; written for this project, not Unity's code.
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform _parent;
@@ -38,8 +37,6 @@ namespace UnityEngine
         private static float Div(float a, float b) { return b == 0f ? a : a / b; }
 
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-
-        public IEnumerator GetEnumerator() { return new List<Transform>(children).GetEnumerator(); }
 
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
 
@@ -75,7 +72,7 @@ namespace UnityEngine
             get { return _parent == null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value.x, value.y, value.z); } }
+        public Vector3 eulerAngles { get { return rotation.eulerAngles; } }
 
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 
