@@ -304,7 +304,8 @@ public class ServicesTests : GameTest, IDisposable
         Tree(Button("Hand", 100, null, null, Make<SetCursorLogicOrder>(o => o.CursorID = "hand")),
             Button("Hardware", 250, "software", "hardware", Make<SoftwareCursorsLogicOrder>(o => o.EnableSoftwareCursors = false), Make<GetCustomCursorsLogicOrder>(o => { })),
             Button("Take", 400, null, null, Make<SetCustomCursorLogicOrder>(o => o.CustomCursorTexture = Item)),
-            Button("Drop", 550, null, null, Make<SetCustomCursorLogicOrder>(o => o.HideCustomCursor = true)));
+            Button("Drop", 550, null, null, Make<SetCustomCursorLogicOrder>(o => o.HideCustomCursor = true)),
+            Button("Ask", 700, "asked: software", "asked: hardware", Make<GetCustomCursorsLogicOrder>(o => { })));
         SceneObject<CursorManager>(m =>
         {
             m.CursorDescriptors.Add(new CursorDescriptor { cursorID = "arrow", softwareCursorTexture = new[] { Arrow }, hardwareCursorTexture = new[] { ArrowHardware } });
@@ -319,6 +320,8 @@ public class ServicesTests : GameTest, IDisposable
         Start(CursorScene);
         Assert.Same(Arrow, Cursor.texture);
         Assert.Equal(CursorMode.ForceSoftware, Cursor.mode);
+        Press(700);
+        Assert.Contains("asked: software", Host.Log);
         Press(250);
         Assert.Contains("hardware", Host.Log);
         Assert.Same(ArrowHardware, Cursor.texture);
