@@ -19,29 +19,16 @@ public static class DemoScene
             po.ClickThrough = false;
         }
 
-        LogicGraph doorGraph = Graph(door, "DoorClick");
-        var click = Verifier(doorGraph, LeftClick());
-        var print = Order(doorGraph, Print("Door: clicked"));
-        var fade = Order(doorGraph, Make<ChangeAlphaLogicOrder>(o =>
+        On(door, LeftClick(), Print("Door: clicked"), Make<ChangeAlphaLogicOrder>(o =>
         {
             o.AffectedObjectsCount = 1;
             o.AffectedObjectsArray[0] = door;
             o.ChangeDuration = 0.5f;
             o.AlphaCurve = AnimationCurve.Linear(0f, 1f, 1f, 0.5f);
-        }));
-        var faded = Order(doorGraph, Print("Door: faded to half"));
-        var send = Order(doorGraph, Make<EventCreatorSignalLogicOrder>(o => { o.ArchitercureComponent = lamp; o.SignalString = "ring"; }));
-        Link(doorGraph, click, NodeSlotsFlags.S0, print);
-        Link(doorGraph, print, NodeSlotsFlags.S0, fade);
-        Link(doorGraph, fade, NodeSlotsFlags.S0, faded);
-        Link(doorGraph, faded, NodeSlotsFlags.S0, send);
-
-        LogicGraph lampGraph = Graph(lamp, "LampSignal");
-        Link(lampGraph, Verifier(lampGraph, Signal("ring")), NodeSlotsFlags.S0, Order(lampGraph, Print("Lamp: got the ring signal")));
-        Link(lampGraph, Verifier(lampGraph, LeftClick()), NodeSlotsFlags.S0, Order(lampGraph, Print("Lamp: clicked")));
-
-        LogicGraph bellGraph = Graph(bell, "BellClick");
-        Link(bellGraph, Verifier(bellGraph, LeftClick()), NodeSlotsFlags.S0, Order(bellGraph, Print("Bell: clicked")));
+        }), Print("Door: faded to half"), Make<EventCreatorSignalLogicOrder>(o => { o.ArchitercureComponent = lamp; o.SignalString = "ring"; }));
+        On(lamp, Signal("ring"), Print("Lamp: got the ring signal"));
+        On(lamp, LeftClick(), Print("Lamp: clicked"));
+        On(bell, LeftClick(), Print("Bell: clicked"));
 
         BaseGamePlane plane = Template<BaseGamePlane>("Plane", 1280, 768, 640, 384, door, lamp, bell);
         BaseGameComponent room = Template<BaseGameComponent>("Room", 1280, 768, 640, 384, plane);

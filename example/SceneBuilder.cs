@@ -59,6 +59,21 @@ public static class SceneBuilder
         return node;
     }
 
+    /// <summary>A graph on the object where the verifier starts the orders one after another, each by the S0 of the one before.</summary>
+    public static LogicOrderGraphNode[] On(BaseArchitectureComponent owner, BaseGUILogicEventVerifier verifier, params BaseGUILogicOrder[] chain)
+    {
+        LogicGraph graph = Graph(owner, owner.ArchitectureComponentID + verifier.GetType().Name);
+        BaseLogicGraphNode last = Verifier(graph, verifier);
+        LogicOrderGraphNode[] nodes = new LogicOrderGraphNode[chain.Length];
+        for (int i = 0; i < chain.Length; i++)
+        {
+            nodes[i] = Order(graph, chain[i]);
+            Link(graph, last, NodeSlotsFlags.S0, nodes[i]);
+            last = nodes[i];
+        }
+        return nodes;
+    }
+
     /// <summary>Joins an out slot of one node to an in slot of the next.</summary>
     public static void Link(LogicGraph graph, BaseLogicGraphNode from, NodeSlotsFlags outSlot, BaseLogicGraphNode to, NodeSlotsFlags inSlot = NodeSlotsFlags.S0)
     {

@@ -31,20 +31,6 @@ public class CoreTests : GameTest
         Managers(Template<BaseGame>("Game", 1280, 768, 640, 384, part));
     }
 
-    /// <summary>Verifier, then the orders one after another, each started by the S0 of the one before.</summary>
-    private static LogicOrderGraphNode[] On(BaseArchitectureComponent owner, BaseGUILogicEventVerifier verifier, params BaseGUILogicOrder[] chain)
-    {
-        LogicGraph graph = Graph(owner, "test");
-        BaseLogicGraphNode last = Verifier(graph, verifier);
-        LogicOrderGraphNode[] nodes = chain.Select(o => Order(graph, o)).ToArray();
-        foreach (LogicOrderGraphNode node in nodes)
-        {
-            Link(graph, last, NodeSlotsFlags.S0, node);
-            last = node;
-        }
-        return nodes;
-    }
-
     /// <summary>Prints "name:S0" / "name:S1" for the out slots an order node fires.</summary>
     private static void Outs(LogicOrderGraphNode node, string name)
     {

@@ -326,24 +326,11 @@ public static class HobScene
 
     public static PlaneTextObject Text(string id, float x, float y) { return Template<PlaneTextObject>(id, 80, 30, x, y); }
 
-    /// <summary>On the verifier's event the orders run one after the other (S0 to S0).</summary>
-    public static (LogicGraph graph, LogicOrderGraphNode last) On(BaseArchitectureComponent owner, BaseGUILogicEventVerifier verifier, params BaseGUILogicOrder[] chain)
+    public static void Then(LogicOrderGraphNode[] chain, NodeSlotsFlags slot, string message)
     {
-        LogicGraph graph = Graph(owner, owner.ArchitectureComponentID + verifier.GetType().Name);
-        BaseLogicGraphNode node = Verifier(graph, verifier);
-        LogicOrderGraphNode last = null;
-        foreach (BaseGUILogicOrder order in chain)
-        {
-            last = Order(graph, order);
-            Link(graph, node, NodeSlotsFlags.S0, last);
-            node = last;
-        }
-        return (graph, last);
-    }
-
-    public static void Then((LogicGraph graph, LogicOrderGraphNode last) at, NodeSlotsFlags slot, string message)
-    {
-        Link(at.graph, at.last, slot, Order(at.graph, Print(message)));
+        LogicOrderGraphNode last = chain[chain.Length - 1];
+        LogicGraph graph = (LogicGraph)last.GraphReference;
+        Link(graph, last, slot, Order(graph, Print(message)));
     }
 
     /// <summary>The hint states: Charged (first) - Used - Ready - Charged.</summary>

@@ -9,18 +9,6 @@ using static PuzzleAScene;
 
 public class PuzzleATests : GameTest
 {
-    private const string Ended = "Puzzle: minigameEnded";
-
-    /// <summary>Clicks the point given like a piece's centre (from the top-left, y down).</summary>
-    private static void ClickAt(float x, float y) { Host.Click(x, 768 - y, Dt); }
-
-    private static T Logic<T>() where T : BaseMinigameComponentLogic
-    {
-        BaseGameComponent component;
-        ComponentManager.RetrieveBaseGameComponent("Puzzle", out component);
-        return (T)component.ArchitectureComponentLogic;
-    }
-
     [Fact]
     public void AlignSymbolsOnRingsIsWonByTurningTheInnerRingBackAndIgnoresATurnWhileRingsMove()
     {
@@ -346,6 +334,19 @@ public class PuzzleATests : GameTest
 /// <summary>The scenes the puzzle tests play: Game / Part / minigame component / full-screen plane / pieces.</summary>
 public static class PuzzleAScene
 {
+    public const string Ended = "Puzzle: minigameEnded";
+
+    /// <summary>Clicks the point given like a piece's centre (from the top-left, y down).</summary>
+    public static void ClickAt(float x, float y) { Host.Click(x, 768 - y, 1f / 30f); }
+
+    /// <summary>The live logic of the minigame "Puzzle".</summary>
+    public static T Logic<T>() where T : BaseMinigameComponentLogic
+    {
+        BaseGameComponent component;
+        ComponentManager.RetrieveBaseGameComponent("Puzzle", out component);
+        return (T)component.ArchitectureComponentLogic;
+    }
+
     /// <summary>A plane object centred at x, y from the top-left; clickable unless told.</summary>
     public static T Piece<T>(string id, float x, float y, bool clickable = true) where T : PlaneObject
     {

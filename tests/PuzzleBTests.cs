@@ -33,12 +33,6 @@ public class PuzzleBTests : GameTest
         return po;
     }
 
-    private static void On(BaseArchitectureComponent owner, BaseGUILogicEventVerifier verifier, BaseGUILogicOrder order)
-    {
-        LogicGraph graph = Graph(owner, "g");
-        Link(graph, Verifier(graph, verifier), NodeSlotsFlags.S0, Order(graph, order));
-    }
-
     private static void OnClick(PlaneObject piece, BaseGUILogicOrder order) { On(piece, LeftClick(), order); }
 
     private static T LogicOf<T>(BaseArchitectureComponent c) where T : ArchitectureComponentLogic { return (T)c.ArchitectureComponentLogic; }

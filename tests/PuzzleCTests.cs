@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static SceneBuilder;
-using static PuzzleCScene;
+using static PuzzleAScene;
 
 public class PuzzleCTests : GameTest
 {
@@ -138,61 +138,5 @@ public class PuzzleCTests : GameTest
         Assert.DoesNotContain(Ended, Host.Log);
         ClickAt(640, 600);
         Assert.Contains(Ended, Host.Log);
-    }
-}
-
-/// <summary>The scenes the PuzzleC tests play: Game / Part / minigame component "Puzzle" / full-screen plane / pieces.</summary>
-public static class PuzzleCScene
-{
-    public const string Ended = "Puzzle: minigameEnded";
-    private const float Dt = 1f / 30f;
-
-    /// <summary>Clicks the point given like a piece's centre (from the top-left, y down).</summary>
-    public static void ClickAt(float x, float y) { Host.Click(x, 768 - y, Dt); }
-
-    /// <summary>The live logic of the minigame "Puzzle".</summary>
-    public static T Logic<T>() where T : BaseMinigameComponentLogic
-    {
-        BaseGameComponent component;
-        ComponentManager.RetrieveBaseGameComponent("Puzzle", out component);
-        return (T)component.ArchitectureComponentLogic;
-    }
-
-    /// <summary>A plane object centred at x, y from the top-left; clickable unless told.</summary>
-    public static PlaneObjectVisual Piece(string id, float x, float y, bool clickable = true)
-    {
-        PlaneObjectVisual piece = Template<PlaneObjectVisual>(id, 100, 100, x, y);
-        piece.CollisionDetection = clickable;
-        piece.ClickThrough = false;
-        return piece;
-    }
-
-    /// <summary>A left click on the object runs the order.</summary>
-    public static void OnClick(BaseArchitectureComponent owner, BaseGUILogicOrder order)
-    {
-        LogicGraph graph = Graph(owner, owner.ArchitectureComponentID + "Click");
-        Link(graph, Verifier(graph, LeftClick()), NodeSlotsFlags.S0, Order(graph, order));
-    }
-
-    /// <summary>Prints "Puzzle: signal" when the minigame gets the signal.</summary>
-    public static void PrintSignal(BaseArchitectureComponent owner, string signal)
-    {
-        LogicGraph graph = Graph(owner, signal);
-        Link(graph, Verifier(graph, Signal(signal)), NodeSlotsFlags.S0, Order(graph, Print(owner.ArchitectureComponentID + ": " + signal)));
-    }
-
-    /// <summary>The full-screen minigame component "Puzzle".</summary>
-    public static T Minigame<T>() where T : BaseMinigameGameComponent
-    {
-        return Template<T>("Puzzle", 1280, 768, 640, 384);
-    }
-
-    /// <summary>Puts the pieces on one plane under the minigame and adds the end print and the managers.</summary>
-    public static void Scene(BaseGameComponent minigame, params BaseLayerComponent[] pieces)
-    {
-        PrintSignal(minigame, "minigameEnded");
-        AddChild(minigame, Template<BaseGamePlane>("Plane", 1280, 768, 640, 384, pieces));
-        BaseGamePart part = Template<BaseGamePart>("Part", 1280, 768, 640, 384, minigame);
-        Managers(Template<BaseGame>("Game", 1280, 768, 640, 384, part));
     }
 }

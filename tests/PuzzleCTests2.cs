@@ -1,11 +1,11 @@
 // Puzzle minigames whose logic was missing (SimpleSequence, SoundSequence, Pipes, PickLock, Padlock, Tokkens), each won
-// through its control order from the pieces' click graphs; the scenes come from PuzzleCScene (PuzzleCTests.cs).
+// through its control order from the pieces' click graphs; the scenes come from PuzzleAScene (PuzzleATests.cs).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 using static SceneBuilder;
-using static PuzzleCScene;
+using static PuzzleAScene;
 
 public class PuzzleCTests2 : GameTest
 {
