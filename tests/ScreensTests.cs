@@ -96,7 +96,6 @@ public class ScreensTests : GameTest, IDisposable
     public new void Dispose()
     {
         Resources.path = _savedResources;
-        GUI.matrix = Matrix4x4.identity;
         DialogSystemComponentLogic.IsDialogActive_HAX = false;
         Directory.Delete(_resources, true);
         base.Dispose();

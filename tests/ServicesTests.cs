@@ -20,8 +20,6 @@ public class ServicesTests : GameTest, IDisposable
     {
         Application.dataPath = DataFolder + "-app";   // beside the data folder, which a new profile list empties
         Directory.CreateDirectory(Application.dataPath);
-        Application.openedURLs.Clear();
-        GUI.labels.Clear();
         GooglePlayDownloader.OnAndroid = null;
         GooglePlayDownloader.ExpansionPath = null;
         Screen.fullScreen = false;
