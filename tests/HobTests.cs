@@ -100,6 +100,28 @@ public class HobTests : GameTest
     }
 
     [Fact]
+    public void AHobWonWithoutAHintCountsAsAnAchievementInTheNextLevel()
+    {
+        Start(() =>
+        {
+            BuildHob();
+            On(HobLogic.GetComponent<HOBGameComponent>(), Make<ObjectLoadedEventVerifier>(v => { }), Make<AchievementEventLogicOrder>(o => o.AchiEvent = AchievementEventType.startHOBMinigame));
+        });
+        ClickOn("A", "B");
+        Ended("Hob");
+        Host.RegisterScene("Next", () =>
+        {
+            PlaneTextureObject check = Item("Check", 640, 384);
+            On(check, LeftClick(), Make<AchievementCompleteLogicOrder>(o => o.Achievement = AchievementType.completeHOBWithoutHint), Print("complete"));
+            Scene(Template<BaseGameComponent>("Room", 1280, 768, 640, 384), new[] { check });
+        });
+        Application.LoadLevel("Next");
+        Host.Frames(3, Dt);
+        ClickOn("Check");
+        Assert.Contains("complete", Host.Log);
+    }
+
+    [Fact]
     public void HobProgressIsSavedWithTheProfileAndRestored()
     {
         Start(BuildHob);

@@ -129,7 +129,7 @@ public class ProfileTests : GameTest
         Press("Default");
         Press("Chosen");
         Press("Default");
-        Type("Bo-b!");
+        Type("Bob");
         Press("Create");
         Press("Create");
 
@@ -161,6 +161,8 @@ public class ProfileTests : GameTest
     [Theory]
     [InlineData("empty name", new[] { "" })]
     [InlineData("empty name", new[] { "   " })]
+    [InlineData("wrong characters", new[] { "Ann-Marie" })]
+    [InlineData("too long", new[] { " Abcdefghijk" })]
     [InlineData("too many", new[] { "A", "\bB", "\bC", "\bD", "\bE", "\bF", "\bG", "\bH" })]
     public void RefusedNamesAndTheNinthProfileAreNotAdded(string refusal, string[] names)
     {
@@ -177,14 +179,14 @@ public class ProfileTests : GameTest
     }
 
     [Fact]
-    public void TypedNameKeepsAllowedCharactersUpToTheLimitAndBackspaceRemovesTheLast()
+    public void TypedNameKeepsEveryCharacterAndBackspaceRemovesTheLast()
     {
         Start(ProfilesMenu);
-        Type("Ann-Marie\b");
-        Type("xxxxxx");
+        Type("Bob\b");
+        Type("x");
         Press("Create");
         Press("Pick1");
-        Assert.Equal("AnnMarixxx", Shown());
+        Assert.Equal("Box", Shown());
     }
 
     [Fact]

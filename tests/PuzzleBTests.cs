@@ -126,27 +126,33 @@ public class PuzzleBTests : GameTest
         Assert.True(Won("Locks"));
     }
 
+    /// <summary>The MagicTree's three centred rings, each passing its click to the game, turning in half a second.</summary>
+    private static void MagicTree(System.Action<MagicTreeComponentLogic> setup)
+    {
+        MagicTreeGameComponent game = Minigame<MagicTreeGameComponent>("Tree");
+        var logic = LogicOf<MagicTreeComponentLogic>(game);
+        PlaneObjectVisual Ring(string id, float size, MagicTreeActionEnum action)
+        {
+            PlaneObjectVisual ring = Piece(id, 640, 384, size);
+            OnClick(ring, Make<MagicTreeControlLogicOrder>(o => { o.MagicTreeComponent = game; o.MagicTreeAction = action; }));
+            return ring;
+        }
+        logic.OuterRing = Ring("Outer", 500, MagicTreeActionEnum.outerRingClick);
+        logic.MiddleRing = Ring("Middle", 300, MagicTreeActionEnum.middleRingClick);
+        logic.InnerRing = Ring("Inner", 100, MagicTreeActionEnum.innerRingClick);
+        logic.RingAnimationTime = 0.5f;
+        setup(logic);
+        Scene(game, logic.OuterRing, logic.MiddleRing, logic.InnerRing);
+    }
+
     [Fact]
     public void MagicTreeWinsWhenAllRingsStandAtZeroAndIgnoresClicksWhileARingTurns()
     {
-        Start(() =>
+        Start(() => MagicTree(logic =>
         {
-            MagicTreeGameComponent game = Minigame<MagicTreeGameComponent>("Tree");
-            var logic = LogicOf<MagicTreeComponentLogic>(game);
-            PlaneObjectVisual Ring(string id, float size, MagicTreeActionEnum action)
-            {
-                PlaneObjectVisual ring = Piece(id, 640, 384, size);
-                OnClick(ring, Make<MagicTreeControlLogicOrder>(o => { o.MagicTreeComponent = game; o.MagicTreeAction = action; }));
-                return ring;
-            }
-            logic.OuterRing = Ring("Outer", 500, MagicTreeActionEnum.outerRingClick);
-            logic.MiddleRing = Ring("Middle", 300, MagicTreeActionEnum.middleRingClick);
-            logic.InnerRing = Ring("Inner", 100, MagicTreeActionEnum.innerRingClick);
             logic.InnerRing.LayeComponentRotation = 300;
             logic.NumberOfSymbolTypes = 6;
-            logic.RingAnimationTime = 0.5f;
-            Scene(game, logic.OuterRing, logic.MiddleRing, logic.InnerRing);
-        });
+        }));
 
         Host.Click(640, 384, Dt);
         // The middle ring, beside the inner one, is clicked while the inner ring turns.
@@ -157,6 +163,24 @@ public class PuzzleBTests : GameTest
         Assert.Equal(0f, Live<PlaneObject>("Inner").LayeComponentRotation);
         Assert.Equal(0f, Live<PlaneObject>("Middle").LayeComponentRotation);
         Assert.True(Won("Tree"));
+    }
+
+    [Fact]
+    public void MagicTreeRingDraggedTwoStepsPastAFullTurnEndsOneStepOnAndTheGameGoesOn()
+    {
+        Start(() => MagicTree(logic =>
+        {
+            logic.InnerRing.LayeComponentRotation = 315;
+            logic.MiddleRing.LayeComponentRotation = 315;
+            logic.NumberOfSymbolTypes = 8;
+            logic.InnerAssociations.Add(new MagicTreeAssociation { times = 2, assocMiddleRing = true });
+        }));
+
+        Host.Click(640, 384, Dt);
+        Tick(0.5f);
+        Assert.Equal(0f, Live<PlaneObject>("Inner").LayeComponentRotation);
+        Assert.Equal(45f, Live<PlaneObject>("Middle").LayeComponentRotation);
+        Assert.False(Won("Tree"));
     }
 
     [Fact]

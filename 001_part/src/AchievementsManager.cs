@@ -27,6 +27,13 @@ public class AchievementsManager : MonoSingleton<AchievementsManager> {
 		}
 	}
 
+	/// <summary>
+	/// The manager goes with no level load, so what a level completed is still known in the next.
+	/// </summary>
+	public override void Init() {
+		DontDestroyOnLoad(gameObject);
+	}
+
 	public bool AchievementComplete(AchievementType achievement) {
 		return _completeAchievements.Contains(achievement);
 	}

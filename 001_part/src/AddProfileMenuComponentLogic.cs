@@ -21,7 +21,7 @@ public class AddProfileMenuComponentLogic : GraphicArchitectureComponentLogic
 				if (_actualInputValue.Length > 0)
 					_actualInputValue = _actualInputValue.Substring(0, _actualInputValue.Length - 1);
 			}
-			else if (ProfileManager.AvailableCharacters.IndexOf(c) >= 0 && _actualInputValue.Length < ProfileManager.MaxNameSize)
+			else
 			{
 				_actualInputValue += c;
 			}

@@ -288,18 +288,18 @@ public class AlignSymbolsOnRingsComponentLogic : BaseMinigameComponentLogic
 
 		float newAngle = Mathf.LerpAngle(startRotation, endRotaton, animationPhase);
 		visual.LayeComponentRotation = newAngle;
-		// On the final phase, an angle at or beyond ±360 becomes 0. Turning counterclockwise by 45
-		// from 315 gives 360, which is stored as 0; eight clockwise steps from 0 reach -360, which
-		// is also stored as 0.
+		// On the final phase, an angle at or beyond ±360 is wrapped by 360. Turning counterclockwise
+		// by 45 from 315 gives 360, which is stored as 0; eight clockwise steps from 0 reach -360,
+		// which is also stored as 0.
 		if(animationPhase == 1)
 		{
 			if(newAngle >= 360)
 	        {
-	            visual.LayeComponentRotation = 0;
+	            visual.LayeComponentRotation = newAngle - 360;
 	        }
 			if(newAngle <= -360)
 	        {
-	            visual.LayeComponentRotation = 0;
+	            visual.LayeComponentRotation = newAngle + 360;
 	        }
 		}
 	}

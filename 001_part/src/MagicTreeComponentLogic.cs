@@ -240,8 +240,8 @@ public class MagicTreeComponentLogic : BaseMinigameComponentLogic
 
 	public override bool EndingCondition ()
 	{
-		// Exact comparison with 0 relies on MovingAlg snapping a turn that ends at or past ±360
-		// back to 0.
+		// Exact comparison with 0 relies on MovingAlg wrapping a turn that ends at or past ±360
+		// by 360, so that 360 comes back as 0.
 		PlaneObjectVisual inner = GeneralCommands.Get_PlaneObjectVisual_FromScene(InnerRing.ArchitectureComponentID);
 		PlaneObjectVisual middle = GeneralCommands.Get_PlaneObjectVisual_FromScene(MiddleRing.ArchitectureComponentID);
 		PlaneObjectVisual outer = GeneralCommands.Get_PlaneObjectVisual_FromScene(OuterRing.ArchitectureComponentID);
@@ -295,7 +295,7 @@ public class MagicTreeComponentLogic : BaseMinigameComponentLogic
 			return;
 		
 		// LerpAngle takes the shorter arc, so for steps up to 180 degrees the end value is start
-		// plus step, e.g. 300 + 60 = 360, which the check below snaps to 0.
+		// plus step, e.g. 300 + 60 = 360, which the check below wraps to 0 (315 + 90 to 45).
 		float rotation = Mathf.LerpAngle(startRotation, endRotaton, animationPhase);
 		visual.LayeComponentRotation = rotation;
 
@@ -303,11 +303,11 @@ public class MagicTreeComponentLogic : BaseMinigameComponentLogic
 		{
 			if (rotation >= 360)
 			{
-				visual.LayeComponentRotation = 0f;
+				visual.LayeComponentRotation = rotation - 360f;
 			}
 			if (rotation <= -360)
 			{
-				visual.LayeComponentRotation = 0f;
+				visual.LayeComponentRotation = rotation + 360f;
 			}
 		}
 	}
