@@ -58,6 +58,15 @@ public class CoreTests : GameTest
     }
 
     [Fact]
+    public void AClickOnExitQuitsTheStartWhichSavesAndReadsNoFurtherClick()
+    {
+        System.Console.SetIn(new StringReader("1180 700\n400 384\n"));
+        Assert.Equal(0, Program.Main(new[] { DataFolder }));
+        Assert.DoesNotContain("Door: clicked", Host.Log);
+        Assert.True(File.Exists(Path.Combine(DataFolder, "0", "Inventory")));
+    }
+
+    [Fact]
     public void StartShowsTheTemplateTreeStackedInDepthAndRaisesLoadThenInit()
     {
         Start(() =>

@@ -438,12 +438,13 @@ public class ServicesTests : GameTest, IDisposable
     }
 
     [Fact]
-    public void ApplicationExitQuits()
+    public void ApplicationExitSendsTheQuitToEveryObjectOnce()
     {
-        Start(SurveyScene);
-        Assert.False(Application.isQuitting);
+        File.WriteAllText(Path.Combine(Application.dataPath, "survey.txt"), "http://example.invalid/s\n");
+        Start(() => { SurveyScene(); SceneObject<SurveyManager>(m => { }); });
         Press(250);
-        Assert.True(Application.isQuitting);
+        Press(250);
+        Assert.Equal(new[] { "http://example.invalid/s" }, Application.openedURLs);
     }
     #endregion
 

@@ -59,6 +59,12 @@ namespace UnityEngine
 
         public static void OpenURL(string url) { openedURLs.Add(url); }
 
-        public static void Quit() { isQuitting = true; }
+        /// <summary>Quits the player once: every object gets OnApplicationQuit, as Host.Quit sends it.</summary>
+        public static void Quit()
+        {
+            if (isQuitting) return;
+            isQuitting = true;
+            Host.Quit();
+        }
     }
 }
