@@ -194,6 +194,32 @@ public class CoreTests : GameTest
         Assert.Equal(new[] { "B rang", "signal:S0", "by string:S1", "B right-clicked", "click:S0", "click nowhere:S1" }, Host.Log.Skip(Host.Log.Count - 6));
     }
 
+    private static Touch Finger(float x, TouchPhase phase) { return new Touch { position = new Vector2(x, 384), phase = phase, tapCount = 1 }; }
+
+    [Theory]
+    [InlineData("Test", true)]
+    [InlineData("MainMenu", false)]
+    public void TwoFingersPinchedTogetherClickAPinchDetectingObjectOutsideTheMainMenu(string level, bool pinched)
+    {
+        Start(() =>
+        {
+            PlaneObjectVisual map = Obj("Map", 640, 384);
+            map.PinchDetection = true;
+            On(map, Make<MouseClickEventVerifier>(v => v.AcceptPinch = true), Print("Map: pinched"));
+            Tree(map);
+        }, level);
+        Host.SetTouches(Finger(500, TouchPhase.Began), Finger(780, TouchPhase.Began));
+        Host.Frame(Dt);
+        Host.SetTouches(Finger(510, TouchPhase.Moved), Finger(770, TouchPhase.Moved));
+        Host.Frame(Dt);
+        Assert.Equal(0, Count("Map: pinched"));
+        Host.SetTouches(Finger(540, TouchPhase.Moved), Finger(740, TouchPhase.Moved));
+        Host.Frame(Dt);
+        Host.SetTouches();
+        Host.Frame(Dt);
+        Assert.Equal(pinched ? 1 : 0, Count("Map: pinched"));
+    }
+
     [Fact]
     public void QuitAndTheSaveOrderWriteEveryVisibleObjectAndTheLoadOrderReadsItBack()
     {

@@ -289,7 +289,6 @@ public class VisualTests : GameTest
 
         ClickLid();
         Assert.True(live.IsPlaying);
-        Assert.False(((PlaneMovieTextureObjectControll)live.ObjectControll).MovieTextureValid);
         Assert.Equal(new[] { "tv_hum" }, ((SoundLog)AudioManager.Instance).Played);
         Host.Frames(10, Dt);   // 0.4 s
         Assert.Null(Frame());
@@ -304,6 +303,30 @@ public class VisualTests : GameTest
         Host.Frames(15, Dt);   // 2.6 s
         Assert.False(live.IsPlaying);
         Assert.Contains("movie done", Host.Log);
+    }
+
+    [Fact]
+    public void ADesktopMovieLoopsPlaysAndStopsTheMovieTextureOfItsMaterial()
+    {
+        Start(() =>
+        {
+            PlaneObjectVisual lid = Lid(), stop = Drawn<PlaneObjectVisual>("Stop", 200, 568);
+            PlaneMovieTextureObject tv = Drawn<PlaneMovieTextureObject>("Tv", 900, 268);
+            tv.UseStaticAnimationsOnAnDroidIOS = false;
+            tv.Loop = true;
+            tv.GetComponentInChildren<Renderer>().sharedMaterial.SetTexture("_MainTex", new MovieTexture());
+            OnClick(lid, Control(tv, ControlMovieTextureEnum.Play));
+            OnClick(stop, Control(tv, ControlMovieTextureEnum.Stop));
+            Tree(new BaseLayerComponent[] { lid, tv, stop });
+        });
+        MovieTexture movie = (MovieTexture)MaterialOf("Tv").GetTexture("_MainTex");
+        Assert.True(movie.loop);
+        Assert.False(movie.isPlaying);
+
+        ClickLid();
+        Assert.True(movie.isPlaying);
+        Host.Click(200, 200, Dt);
+        Assert.False(movie.isPlaying);
     }
 
     [Fact]

@@ -1,32 +1,47 @@
 using UnityEngine;
 
 /// <summary>
-/// Renderer control of a PlaneMovieTextureObject: keeps whether the movie texture (not the alternative
-/// textures) is shown, and writes the slice amount and the current alternative texture into the
-/// material. No movie plug-in is driven, so playing, stopping and looping change nothing here.
+/// Renderer control of a PlaneMovieTextureObject: loops, plays and stops the movie texture on the
+/// material's _MainTex (the desktop path), and writes the slice amount and the current alternative
+/// texture into the material.
 /// </summary>
 public class PlaneMovieTextureObjectControll : BasePlaneObjectControll {
 
-	private bool _movieTextureValid = true;
-
-	public bool MovieTextureValid {
-		get { return _movieTextureValid; }
-	}
-
 	public void NewMovieTextureInit(bool loop, bool inScene) {
+		MovieTexture movie = GetMovieTexture(inScene);
+		if (movie != null) {
+			movie.loop = loop;
+		}
 	}
 
 	public void MovieTexturePlay(bool inScene) {
+		MovieTexture movie = GetMovieTexture(inScene);
+		if (movie != null) {
+			movie.Play();
+		}
 	}
 
 	public void MovieTextureStop(bool inScene) {
+		MovieTexture movie = GetMovieTexture(inScene);
+		if (movie != null) {
+			movie.Stop();
+		}
 	}
 
 	/// <summary>
-	/// valid: false when the alternative textures are shown instead of the movie texture.
+	/// valid: false when the alternative textures are shown instead of the movie texture; they reach
+	/// the material through UpdateAlternativeTextureToMaterial, so nothing else changes here.
 	/// </summary>
 	public void MovieValidTexture(bool valid, bool inScene) {
-		_movieTextureValid = valid;
+	}
+
+	/// <summary>
+	/// The movie texture of the renderer's own material in a playing scene, else of the shared
+	/// material, as the shader property setters choose the material.
+	/// </summary>
+	private MovieTexture GetMovieTexture(bool inScene) {
+		Material material = (inScene && Application.isPlaying) ? this.renderer.material : this.renderer.sharedMaterial;
+		return material == null ? null : material.GetTexture("_MainTex") as MovieTexture;
 	}
 
 	public void NewSliceAmount(float sliceAmount, bool inScene) {

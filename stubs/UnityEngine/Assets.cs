@@ -17,6 +17,15 @@ namespace UnityEngine
         public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
     }
 
+    /// <summary>A movie as the renderer's plain state: nothing decodes or shows it; it keeps whether it loops and plays.</summary>
+    public sealed class MovieTexture : Texture
+    {
+        public bool loop { get; set; }
+        public bool isPlaying { get; private set; }
+        public void Play() { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+    }
+
     /// <summary>A material with named colours, floats, vectors and textures; its shader source declares which properties it has.</summary>
     public class Material : Object
     {

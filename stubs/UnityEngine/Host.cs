@@ -20,6 +20,9 @@ namespace UnityEngine
 
         public static void SetMouseButton(int button, bool pressed) { Input.buttons[button] = pressed; }
 
+        /// <summary>The fingers on the screen in the next frames, with their positions, phases and tap counts; none lifts them all.</summary>
+        public static void SetTouches(params Touch[] touches) { Input.touches = touches; }
+
         public static void SetKey(KeyCode key, bool pressed) { if (pressed) Input.keys.Add(key); else Input.keys.Remove(key); }
 
         /// <summary>The characters typed during the next frame.</summary>

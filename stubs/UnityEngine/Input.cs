@@ -1,4 +1,4 @@
-// Unity stand-in (stubs/): Input — mouse and keys as Host sets them for each frame, no touch screen (no touches); written for this project, not Unity's code.
+// Unity stand-in (stubs/): Input — mouse, keys and touches as Host sets them for each frame; written for this project, not Unity's code.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,9 +9,9 @@ namespace UnityEngine
 
     public struct Touch
     {
-        public Vector2 position { get; }
-        public int tapCount { get; }
-        public TouchPhase phase { get; }
+        public Vector2 position { get; set; }
+        public int tapCount { get; set; }
+        public TouchPhase phase { get; set; }
     }
 
     public static class Input
@@ -22,7 +22,7 @@ namespace UnityEngine
         internal static readonly HashSet<KeyCode> keys = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysBefore = new HashSet<KeyCode>();
         private static HashSet<KeyCode> keysNow = new HashSet<KeyCode>();
-        private static readonly Touch[] touches = new Touch[0];
+        internal static Touch[] touches = new Touch[0];
 
         public static Vector3 mousePosition { get; internal set; }
         public static string inputString { get; internal set; } = "";
@@ -42,6 +42,7 @@ namespace UnityEngine
             keys.Clear(); keysBefore.Clear(); keysNow.Clear();
             mousePosition = Vector3.zero;
             inputString = "";
+            touches = new Touch[0];
         }
 
         public static bool GetMouseButton(int button) { return buttonsNow[button]; }
