@@ -1,26 +1,20 @@
-// Unity stand-in (stubs/): AndroidJavaObject as plain state for the Android device (this machine is none); it keeps
-// the Java class name and the names of the methods called on it. Calls returning a value return default(T).
+// Unity stand-in (stubs/): AndroidJavaObject for the Android device (this machine is none): it keeps nothing, calls do
+// nothing, and calls returning a value return default(T).
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class AndroidJavaObject : IDisposable
     {
-        public string className { get; private set; }
+        public AndroidJavaObject(string className, params object[] args) { }
 
-        /// <summary>The method names called on this object (Call and CallStatic), in order.</summary>
-        public readonly List<string> calls = new List<string>();
+        public void Call(string methodName, params object[] args) { }
 
-        public AndroidJavaObject(string className, params object[] args) { this.className = className; }
+        public T Call<T>(string methodName, params object[] args) { return default(T); }
 
-        public void Call(string methodName, params object[] args) { calls.Add(methodName); }
+        public void CallStatic(string methodName, params object[] args) { }
 
-        public T Call<T>(string methodName, params object[] args) { calls.Add(methodName); return default(T); }
-
-        public void CallStatic(string methodName, params object[] args) { calls.Add(methodName); }
-
-        public T CallStatic<T>(string methodName, params object[] args) { calls.Add(methodName); return default(T); }
+        public T CallStatic<T>(string methodName, params object[] args) { return default(T); }
 
         public void Dispose() { }
     }

@@ -6,15 +6,11 @@ using System.Text.RegularExpressions;
 
 namespace UnityEngine
 {
-    public class Texture : Object
-    {
-        public int width { get; protected set; }
-        public int height { get; protected set; }
-    }
+    public class Texture : Object { }
 
     public class Texture2D : Texture
     {
-        public Texture2D(int width, int height) { this.width = width; this.height = height; name = ""; }
+        public Texture2D(int width, int height) { name = ""; }
     }
 
     /// <summary>A material with named colours, floats, vectors and textures; its shader source declares which properties it has.</summary>

@@ -13,13 +13,9 @@ namespace UnityEngine
 
         public override string name { get { return gameObjectRef.name; } set { gameObjectRef.name = value; } }
 
-        public Component GetComponent(Type type) { return gameObjectRef.GetComponent(type); }
-
         public T GetComponent<T>() { return gameObjectRef.GetComponent<T>(); }
 
         public T[] GetComponentsInChildren<T>() { return gameObjectRef.GetComponentsInChildren<T>(); }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectRef.GetComponentsInChildren<T>(includeInactive); }
 
         public T GetComponentInChildren<T>() { return gameObjectRef.GetComponentInChildren<T>(); }
 

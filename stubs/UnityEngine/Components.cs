@@ -39,7 +39,6 @@ namespace UnityEngine
     public sealed class Light : Behaviour
     {
         public float intensity = 1f;
-        public Color color = Color.white;
     }
 
     public sealed class AudioClip : Object
@@ -67,7 +66,6 @@ namespace UnityEngine
     {
         private Material _sharedMaterial;
         private bool _instanced;
-        public bool enabled = true;
 
         public Material sharedMaterial { get { return _sharedMaterial; } set { _sharedMaterial = value; _instanced = false; } }
 
@@ -146,14 +144,12 @@ namespace UnityEngine
         public float duration = 5f;
         public float startLifetime = 5f;
         public bool loop;
-        public bool playOnAwake = true;
         private float _startTime = -1f;
 
-        private void Awake() { if (playOnAwake) Play(); }
+        private void Awake() { _startTime = Time.time; }
 
         public bool isPlaying { get { return _startTime >= 0f && (loop || Time.time - _startTime < duration); } }
 
-        public void Play() { _startTime = Time.time; }
         public void Stop() { _startTime = -1f; }
     }
 }

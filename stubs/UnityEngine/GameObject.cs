@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool isAsset;
         private bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components) : this(name, false, components) { }

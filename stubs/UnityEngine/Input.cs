@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum KeyCode { None = 0, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z }
+    public enum KeyCode { None = 0, A = 97, D = 100, F = 102, G = 103, H = 104, J = 106, O = 111, S = 115 }
 
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 

@@ -4,7 +4,7 @@ using System;
 namespace UnityEngine
 {
     [Flags]
-    public enum HideFlags { None = 0, NotEditable = 1, HideAndDontSave = 2 }
+    public enum HideFlags { NotEditable = 1, HideAndDontSave = 2 }
 
     public class Object
     {

@@ -1,4 +1,5 @@
-// Unity stand-in (stubs/): Screen, SleepTimeout, SystemInfo, PlayerPrefs, Cursor and Handheld as plain state.
+// Unity stand-in (stubs/): Screen, SleepTimeout, SystemInfo, PlayerPrefs and Cursor as plain state; Handheld's activity
+// indicator shows nothing.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -49,8 +50,7 @@ namespace UnityEngine
 
     public static class Handheld
     {
-        public static bool activityIndicator { get; private set; }
-        public static void StartActivityIndicator() { activityIndicator = true; }
-        public static void StopActivityIndicator() { activityIndicator = false; }
+        public static void StartActivityIndicator() { }
+        public static void StopActivityIndicator() { }
     }
 }

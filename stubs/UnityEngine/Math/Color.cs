@@ -38,20 +38,6 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-
-        /// Approximate equality, as for vectors.
-        public static bool operator ==(Color a, Color b)
-        {
-            float dr = a.r - b.r;
-            float dg = a.g - b.g;
-            float db = a.b - b.b;
-            float da = a.a - b.a;
-            return dr * dr + dg * dg + db * db + da * da < 1e-10f;
-        }
-
-        public static bool operator !=(Color a, Color b) { return !(a == b); }
-
-
         public override bool Equals(object other)
         {
             if (!(other is Color)) return false;

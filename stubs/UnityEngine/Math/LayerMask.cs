@@ -11,7 +11,5 @@ namespace UnityEngine
             mask.value = intVal;
             return mask;
         }
-
-        public static implicit operator int(LayerMask mask) { return mask.value; }
     }
 }

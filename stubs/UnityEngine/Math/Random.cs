@@ -10,11 +10,5 @@ namespace UnityEngine
         {
             return min + (float)_generator.NextDouble() * (max - min);
         }
-
-        /// Int in [min, max), max excluded; min when both are equal.
-        public static int Range(int min, int max)
-        {
-            return _generator.Next(min, max);
-        }
     }
 }
