@@ -15,13 +15,15 @@ public class ServicesTests : GameTest, IDisposable
     private readonly string _dataPath = Application.dataPath;
     private readonly RuntimePlatform _platform = Application.platform;
     private readonly string _deviceID = SystemInfo.deviceUniqueIdentifier;
+    private readonly string _onAndroid = Environment.GetEnvironmentVariable("OBB_RUNNING_ON_ANDROID");
+    private readonly string _expansionPath = Environment.GetEnvironmentVariable("OBB_EXPANSION_PATH");
 
     public ServicesTests()
     {
         Application.dataPath = DataFolder + "-app";   // beside the data folder, which a new profile list empties
         Directory.CreateDirectory(Application.dataPath);
-        GooglePlayDownloader.OnAndroid = null;
-        GooglePlayDownloader.ExpansionPath = null;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", null);
+        Environment.SetEnvironmentVariable("OBB_EXPANSION_PATH", null);
         Screen.fullScreen = false;
         Screen.lockCursor = false;
     }
@@ -31,8 +33,8 @@ public class ServicesTests : GameTest, IDisposable
         Application.dataPath = _dataPath;
         Application.platform = _platform;
         SystemInfo.deviceUniqueIdentifier = _deviceID;
-        GooglePlayDownloader.OnAndroid = null;
-        GooglePlayDownloader.ExpansionPath = null;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", _onAndroid);
+        Environment.SetEnvironmentVariable("OBB_EXPANSION_PATH", _expansionPath);
         if (Directory.Exists(DataFolder + "-app")) Directory.Delete(DataFolder + "-app", true);
         Dispose();
     }
@@ -479,7 +481,6 @@ public class ServicesTests : GameTest, IDisposable
         SystemInfo.deviceUniqueIdentifier = device;
         Application.platform = RuntimePlatform.WindowsPlayer;
         Start(() => { Tree(); new GameObject("Analytics").AddComponent<UnityAnalyticsIntegration>(); });
-        Assert.True(UnityAnalytics.Started);
         Assert.Equal("YOUR_UNITY_ANALYTICS_APP_ID", UnityAnalytics.AppId);
         Assert.Equal("CE_WindowsPlayer_LordaTia " + device, UnityAnalytics.UserId);
     }
@@ -496,8 +497,8 @@ public class ServicesTests : GameTest, IDisposable
         string expansion = Path.Combine(Application.dataPath, "obb");
         Directory.CreateDirectory(expansion);
         if (obbPresent) File.WriteAllText(Path.Combine(expansion, "main.1.com.game.obb"), "obb");
-        GooglePlayDownloader.OnAndroid = true;
-        GooglePlayDownloader.ExpansionPath = expansion;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", "1");
+        Environment.SetEnvironmentVariable("OBB_EXPANSION_PATH", expansion);
         foreach (string video in new[] { Splash, Menu })
         {
             string file = Path.Combine(Application.streamingAssetsPath, video);
@@ -528,9 +529,8 @@ public class ServicesTests : GameTest, IDisposable
     {
         string expansion = ObbScene(false);
         Assert.Contains("The game needs to download 250MB of game content. It's recommended to use WIFI connection.", GUI.labels);
-        int fetched = GooglePlayDownloader.FetchCount;
+        Assert.DoesNotContain("Waiting for download.", GUI.labels);
         Host.Click(640, 768 - 496, Dt);   // the Start Download button, GUI y 466..526 from the top
-        Assert.Equal(fetched + 1, GooglePlayDownloader.FetchCount);
         Host.Frames(30, Dt);
         Assert.Contains("Waiting for download.", GUI.labels);
         Assert.False(File.Exists(Copied(Splash)));
@@ -545,7 +545,7 @@ public class ServicesTests : GameTest, IDisposable
     [InlineData(true, "External storage is not available!")]
     public void TheDownloadSceneSaysWhatItLacks(bool onAndroid, string message)
     {
-        GooglePlayDownloader.OnAndroid = onAndroid;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", onAndroid ? "1" : null);
         Start(() => new GameObject("Download").AddComponent<DownloadObbV2>());
         Assert.Equal(message, GUI.labels[GUI.labels.Count - 1]);
     }

@@ -1,30 +1,21 @@
 // Stand-in for the Google Play OBB downloader plug-in (outside code that can't be had), written from its caller
 // DownloadObbV2, not the maker's code. This machine is no Android device: whether it acts as one and which local
 // folder holds the expansion files come from settings (OBB_RUNNING_ON_ANDROID=1, OBB_EXPANSION_PATH=folder, read
-// at each call, or the properties below when set). FetchOBB downloads nothing; it counts the requests.
+// at each call). FetchOBB downloads nothing.
 using System;
 using System.IO;
 
 public static class GooglePlayDownloader
 {
-    /// <summary>When set, overrides OBB_RUNNING_ON_ANDROID; null reads the variable.</summary>
-    public static bool? OnAndroid { get; set; }
-
-    /// <summary>When set, overrides OBB_EXPANSION_PATH; null reads the variable.</summary>
-    public static string ExpansionPath { get; set; }
-
-    /// <summary>How many times FetchOBB was called.</summary>
-    public static int FetchCount { get; set; }
-
     public static bool RunningOnAndroid()
     {
-        return OnAndroid ?? Environment.GetEnvironmentVariable("OBB_RUNNING_ON_ANDROID") == "1";
+        return Environment.GetEnvironmentVariable("OBB_RUNNING_ON_ANDROID") == "1";
     }
 
     /// <summary>The folder of the expansion files; null when no storage is available (no folder set).</summary>
     public static string GetExpansionFilePath()
     {
-        string path = ExpansionPath ?? Environment.GetEnvironmentVariable("OBB_EXPANSION_PATH");
+        string path = Environment.GetEnvironmentVariable("OBB_EXPANSION_PATH");
         return string.IsNullOrEmpty(path) ? null : path;
     }
 
@@ -37,8 +28,5 @@ public static class GooglePlayDownloader
         return files.Length > 0 ? files[0] : null;
     }
 
-    public static void FetchOBB()
-    {
-        FetchCount++;
-    }
+    public static void FetchOBB() { }
 }

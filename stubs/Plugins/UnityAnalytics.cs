@@ -6,12 +6,10 @@ namespace UnityEngine.Cloud.Analytics
     {
         public static string AppId { get; private set; }
         public static string UserId { get; private set; }
-        public static bool Started { get; private set; }
 
         public static void StartSDK(string appId)
         {
             AppId = appId;
-            Started = true;
         }
 
         public static void SetUserId(string userId)
