@@ -59,7 +59,7 @@ public class PuzzleBTests : GameTest
         Tick(seconds);
     }
 
-    private static void Tick(float seconds) { Host.Frames(Mathf.CeilToInt(seconds / Dt), Dt); }
+    private static void Tick(float seconds) { Host.Frames((int)System.Math.Ceiling(seconds / Dt), Dt); }
 
     private static bool Won(string id) { return Host.Log.Contains(id + ": won"); }
 
@@ -386,8 +386,8 @@ public class PuzzleBTests : GameTest
             Host.Frame(Dt);
             for (int i = 1; i <= steps; i++)
             {
-                float a = i * degrees * Mathf.Deg2Rad;
-                Host.SetMouse(640 + 80 * Mathf.Cos(a), 384 + 80 * Mathf.Sin(a));
+                double a = i * degrees * System.Math.PI / 180;
+                Host.SetMouse((float)(640 + 80 * System.Math.Cos(a)), (float)(384 + 80 * System.Math.Sin(a)));
                 Host.Frame(Dt);
             }
             Host.SetMouseButton(0, false);

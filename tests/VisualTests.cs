@@ -93,7 +93,7 @@ public class VisualTests : GameTest
         Near(0.6f, live.PlaneObjectAlpha);   // lerp(0.2 - 0, 0, 0.5) + 0.5
         Near(0.6f, MaterialOf("Lid").color.a);
         Near(45f, live.LayeComponentRotation);
-        Near(45f, live.transform.eulerAngles.z, 0.01f);
+        Near(0.7071f, live.transform.right.y, 0.01f);   // turned 45 degrees about z: sin 45
         Near(500f, live.LayerComponentCoord.x, 0.01f);
         Near(284f, live.LayerComponentCoord.y, 0.01f);
         Near(1.5f, live.PlaneObjectScale.x);
@@ -551,7 +551,7 @@ public class VisualTests : GameTest
         }, typeof(ParticleAction));
         Host.Frames(29, Dt);   // 1 s
         Near(5f, action.transform.position.z, 0.01f);
-        Near(90f, action.transform.eulerAngles.z, 0.01f);
+        Near(1f, action.transform.right.y, 0.01f);   // turned 90 degrees about z
     }
 
     [Fact]

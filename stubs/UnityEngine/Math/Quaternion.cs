@@ -38,45 +38,6 @@ namespace UnityEngine
             return AngleAxis(y, new Vector3(0f, 1f, 0f)) * AngleAxis(x, new Vector3(1f, 0f, 0f)) * AngleAxis(z, new Vector3(0f, 0f, 1f));
         }
 
-        /// Euler angles in degrees (0..360) such that Euler(angles) gives this rotation.
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                // Rotation-matrix terms needed to undo R = Ry * Rx * Rz.
-                float m00 = 1f - 2f * (y * y + z * z);
-                float m02 = 2f * (x * z + y * w);
-                float m10 = 2f * (x * y + z * w);
-                float m11 = 1f - 2f * (x * x + z * z);
-                float m12 = 2f * (y * z - x * w);
-                float m20 = 2f * (x * z - y * w);
-                float m22 = 1f - 2f * (x * x + y * y);
-
-                float ex, ey, ez;
-                if (Math.Abs(m12) < 0.999999f)
-                {
-                    ex = (float)Math.Asin(-m12);
-                    ey = (float)Math.Atan2(m02, m22);
-                    ez = (float)Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    // Gimbal lock: x is +-90, fold all of z into y.
-                    ex = m12 < 0f ? Mathf.PI * 0.5f : -Mathf.PI * 0.5f;
-                    ey = (float)Math.Atan2(-m20, m00);
-                    ez = 0f;
-                }
-                return new Vector3(WrapDegrees(ex * Mathf.Rad2Deg), WrapDegrees(ey * Mathf.Rad2Deg), WrapDegrees(ez * Mathf.Rad2Deg));
-            }
-        }
-
-        private static float WrapDegrees(float angle)
-        {
-            angle = angle % 360f;
-            if (angle < 0f) angle += 360f;
-            return angle >= 360f ? 0f : angle + 0f; // + 0f turns -0 into 0
-        }
-
         /// Combined rotation: rhs is applied first, then lhs.
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
