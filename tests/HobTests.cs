@@ -95,6 +95,7 @@ public class HobTests : GameTest
         ClickOn("Hint");
         Assert.Single(HintParticles());
         Wait(ProfileData.HintRechargeInMinigameNormal - 1f);
+        Assert.NotEqual("Ready", HobHintStates.CurrentStateNode.StateID);
         Wait(1.1f);
         Assert.Equal("Ready", HobHintStates.CurrentStateNode.StateID);
     }

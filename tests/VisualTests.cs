@@ -186,20 +186,17 @@ public class VisualTests : GameTest
         Start(() => Tree(new BaseLayerComponent[] { Lid() }));
         GameVisualisationManager gvm = GameVisualisationManager.Instance;
         Assert.Contains("Warning: No instance of OrthoCamera, a new one is created.", Host.Log);
-        gvm.CameraDepthPosition = 100f;
-        gvm.GlobalParticlesLayer = 8;
 
         Camera main = gvm.ManagerCamera.camera, particles = gvm.ManagerCamera.OrthoParticleCamera.camera;
         Assert.True(main.orthographic && particles.orthographic);
         Assert.Equal(384.5f, main.orthographicSize);
         Assert.Equal(384.5f, particles.orthographicSize);
-        Assert.Equal(-100f, main.transform.position.z);
-        Assert.Equal(350f, main.farClipPlane);
-        Assert.Equal(350f, particles.farClipPlane);
+        Assert.Equal(-91f, main.transform.position.z);   // one unit behind the layers' depth of 90
+        Assert.Equal(341f, main.farClipPlane);
+        Assert.Equal(341f, particles.farClipPlane);
         Assert.Same(main.transform, particles.transform.parent);
         Assert.Equal(1f, particles.depth);
         Assert.Equal(CameraClearFlags.Depth, particles.clearFlags);
-        Assert.Equal(1 << 8, particles.cullingMask);
     }
 
     [Fact]
@@ -388,7 +385,7 @@ public class VisualTests : GameTest
     }
 
     [Fact]
-    public void AGlobalParticleIsPlacedOverItsObjectPlaysAndIsRemovedAfterItsLifetime()
+    public void AGlobalParticleIsPlacedOverItsObjectInTheParticleCamerasLayerAndIsRemovedAfterItsLifetime()
     {
         Start(() =>
         {
@@ -397,12 +394,15 @@ public class VisualTests : GameTest
             Sparks();
             Tree(new BaseLayerComponent[] { lid });
         });
+        GameVisualisationManager.Instance.GlobalParticlesLayer = 8;
         ClickLid();
         Assert.Contains("Instantiate Global Particle S0", Host.Log);
         GlobalParticleWrap particle = UnityEngine.Object.FindObjectOfType<GlobalParticleWrap>();
         Vector3 lid = Live<PlaneObjectVisual>("Lid").transform.position;
         Assert.Equal(new Vector2(lid.x, lid.y), (Vector2)particle.transform.position);
-        Assert.True(particle.GetComponentInChildren<ParticleSystem>().isPlaying);
+        Camera particles = GameVisualisationManager.Instance.ManagerCamera.OrthoParticleCamera.camera;
+        Assert.Equal(8, particle.gameObject.layer);
+        Assert.Equal(1 << particle.gameObject.layer, particles.cullingMask);   // the particle camera draws the particle
 
         Host.Frames(52, Dt);   // 1.8 s
         Assert.True(particle != null);

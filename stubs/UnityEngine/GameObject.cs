@@ -92,12 +92,6 @@ namespace UnityEngine
             foreach (Transform child in t.children) Collect(child, includeInactive, found);
         }
 
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
         public static GameObject Find(string name)
         {
             foreach (GameObject go in Engine.objects)
