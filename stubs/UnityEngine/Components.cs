@@ -112,7 +112,7 @@ namespace UnityEngine
                 tMax = Math.Min(tMax, Math.Max(t1, t2));
                 if (tMin > tMax) return false;
             }
-            hit = new RaycastHit { collider = this, distance = tMin, point = ray.GetPoint(tMin) };
+            hit = new RaycastHit { collider = this, point = ray.GetPoint(tMin) };
             return true;
         }
     }
@@ -121,7 +121,6 @@ namespace UnityEngine
     {
         public Collider collider { get; internal set; }
         public Vector3 point { get; internal set; }
-        public float distance { get; internal set; }
     }
 
     public static class Physics
