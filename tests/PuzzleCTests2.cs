@@ -176,7 +176,9 @@ public class PuzzleCTests2 : GameTest
             Scene(game, places[0], places[1], places[2], gold, silver);
         });
         ClickAt(600, 300);
-        Assert.Null(Logic<TokkensMinigameComponentLogic>().SelectedPlace);
+        Host.Frames(10, Dt);
+        Assert.Equal(new Vector2(300, 300), Live<PlaneObjectVisual>("Gold").LayerComponentCoord);
+        Assert.Equal(new Vector2(900, 300), Live<PlaneObjectVisual>("Silver").LayerComponentCoord);
         ClickAt(300, 300);
         ClickAt(600, 300);
         Host.Frames(10, Dt);

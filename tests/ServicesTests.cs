@@ -191,6 +191,13 @@ public class ServicesTests : GameTest, IDisposable
         return Template<PlaneTextObject>(id, 300, 50, x, y);
     }
 
+    /// <summary>What the live text object shows: the language pack's item of its Text when TextAsKey, else its Text.</summary>
+    private static string Shown(string id)
+    {
+        PlaneTextObject text = Live<PlaneTextObject>(id);
+        return text.TextAsKey ? LocalisationManager.GetItem(text.Text) : text.Text;
+    }
+
     [Theory]
     [InlineData("DiaryMap_Locked", "Locked")]
     [InlineData("nokey", "Key: nokey is not in current language pack.")]
@@ -200,7 +207,7 @@ public class ServicesTests : GameTest, IDisposable
         Start(() => Tree(label, Button("Set", 100, "set", "not found", Make<SetTextLogicOrder>(o => { o.PlaneTextObject = label; o.Text = key; }))));
         Press(100);
         Assert.Contains("set", Host.Log);
-        Assert.Equal(shown, Live<PlaneTextObject>("Label").ShownText);
+        Assert.Equal(shown, Shown("Label"));
     }
 
     [Fact]
@@ -210,7 +217,7 @@ public class ServicesTests : GameTest, IDisposable
         Start(() => Tree(label, Button("Set", 100, null, null, Make<SetTextLogicOrder>(o => { o.PlaneTextObject = label; o.Text = "DiaryMap_Locked"; }))));
         Assert.False(LocalisationManager.LoadLanguagePack("XX"));
         Press(100);
-        Assert.Equal("Cannot get language item: No language pack loaded.", Live<PlaneTextObject>("Label").ShownText);
+        Assert.Equal("Cannot get language item: No language pack loaded.", Shown("Label"));
     }
 
     [Fact]
@@ -232,7 +239,7 @@ public class ServicesTests : GameTest, IDisposable
         Press(100);
         Press(250);
         Assert.Contains("set", Host.Log);
-        Assert.Equal("detective", Live<PlaneTextObject>("Label").ShownText);
+        Assert.Equal("detective", Shown("Label"));
     }
 
     /// <summary>A caption whose graph shows a display-text event: SetText (LOID 1), Delay (LOID 2), then clears.</summary>
@@ -253,11 +260,11 @@ public class ServicesTests : GameTest, IDisposable
     private void AssertShownFor(string shown, int framesStillShown, int framesGone)
     {
         Press(100);
-        Assert.Equal(shown, Live<PlaneTextObject>("Caption").ShownText);
+        Assert.Equal(shown, Shown("Caption"));
         Host.Frames(framesStillShown, Dt);
-        Assert.Equal(shown, Live<PlaneTextObject>("Caption").ShownText);
+        Assert.Equal(shown, Shown("Caption"));
         Host.Frames(framesGone - framesStillShown, Dt);
-        Assert.Equal("", Live<PlaneTextObject>("Caption").ShownText);
+        Assert.Equal("", Shown("Caption"));
     }
 
     [Fact]

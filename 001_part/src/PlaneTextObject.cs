@@ -32,15 +32,6 @@ public class PlaneTextObject : PlaneObjectVisual {
     }
 
     /// <summary>
-    /// The text shown: the language pack's item for Text when TextAsKey is set, else Text itself.
-    /// </summary>
-    public string ShownText {
-        get {
-            return TextAsKey ? LocalisationManager.GetItem(Text) : Text;
-        }
-    }
-
-    /// <summary>
     /// Breaks each line of a text into lines of at most lineLength characters, at spaces.
     /// A word longer than lineLength gets a line of its own. Lines are joined with '\n'.
     /// </summary>

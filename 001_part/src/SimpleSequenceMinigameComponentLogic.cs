@@ -44,7 +44,7 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 			= "select_fail";
 
 	/// <summary>
-	/// Running indicator fades; they all share ElapsedTime, which restarts at 0 with each press.
+	/// Running indicator fades; they all share _elapsedTime, which restarts at 0 with each press.
 	/// </summary>
 	private List<SimpleSequenceMinigameAnimation>
 		_animations = new List<SimpleSequenceMinigameAnimation> ();
@@ -101,22 +101,6 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 		set { _selectFailAudioItem = value; }
 	}
 
-	public List<SimpleSequenceMinigameAnimation> Animations {
-		get {
-			if (_animations == null) {
-				_animations
-					= new List<SimpleSequenceMinigameAnimation> ();
-			}
-			return _animations;
-		}
-		private set { _animations = value; }
-	}
-
-	public float ElapsedTime {
-		get { return _elapsedTime; }
-		private set { _elapsedTime = value; }
-	}
-
 	/// <summary>
 	/// Whether a click on an already lit button resets the sequence instead of being ignored.
 	/// </summary>
@@ -133,7 +117,7 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 	public override void Update ()
 	{
 		base.Update ();
-		ElapsedTime += Time.deltaTime;
+		_elapsedTime += Time.deltaTime;
 		RunAnimations (false);
 	}
 
@@ -144,7 +128,7 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 	public override void StartNewMinigameGame ()
 	{
 		base.StartNewMinigameGame ();
-		Animations.Clear ();
+		_animations.Clear ();
 		foreach (var item in SequenceSegments) {
 			item.ActiveValue = false;
 			item.ControllObject = GeneralCommands.Get_PlaneObjectVisual_FromScene (item.ControllObject.ArchitectureComponentID);
@@ -179,7 +163,7 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 			return;
 		}
 		RunAnimations (true);
-		ElapsedTime = 0;
+		_elapsedTime = 0;
 		if (!desc.IgnoreValue && desc.SequenceOrder == LitCount ()) {
 			desc.ActiveValue = true;
 			Fade (desc.ControllObject, ButtonControllAlphaAnimationTurningOn);
@@ -215,7 +199,7 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 
 	private void Fade (PlaneObjectVisual visual, AnimationCurve curve)
 	{
-		Animations.Add (new SimpleSequenceMinigameAnimation (visual, curve, ButtonControllAnimationDuration));
+		_animations.Add (new SimpleSequenceMinigameAnimation (visual, curve, ButtonControllAnimationDuration));
 	}
 
 	/// <summary>
@@ -224,14 +208,14 @@ public class SimpleSequenceMinigameComponentLogic : BaseMinigameComponentLogic
 	/// </summary>
 	private void RunAnimations (bool finish)
 	{
-		foreach (var anim in Animations) {
+		foreach (var anim in _animations) {
 			float phase = (finish || anim.Time == 0)
 				? 1
-				: Mathf.Clamp01 (ElapsedTime / anim.Time);
+				: Mathf.Clamp01 (_elapsedTime / anim.Time);
 			anim.PlaneObjectVisual.PlaneObjectAlpha = anim.AlphaAnimationCurve.Evaluate (phase);
 			anim.DoneFlag = phase == 1;
 		}
-		Animations.RemoveAll (anim => anim.DoneFlag);
+		_animations.RemoveAll (anim => anim.DoneFlag);
 	}
 
 	private SimpleSeqWithMixMinigameDescriptor

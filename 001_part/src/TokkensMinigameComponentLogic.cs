@@ -50,30 +50,6 @@ public class TokkensMinigameComponentLogic : BaseMinigameComponentLogic
         }
     }
 
-    public AnimationCurve MoveAnimationCurve
-    {
-        get
-        {
-            return _moveAnimationCurve;
-        }
-        set
-        {
-            _moveAnimationCurve = value;
-        }
-    }
-
-    public TokkensMinigameDescriptor SelectedPlace
-    {
-        get
-        {
-            return _selectedPlace;
-        }
-        private set
-        {
-            _selectedPlace = value;
-        }
-    }
-
     public override bool EndingCondition()
     {
         foreach (TokkensMinigameDescriptor place in Places)
@@ -96,11 +72,11 @@ public class TokkensMinigameComponentLogic : BaseMinigameComponentLogic
         {
             if (place.Token != null && place.Token.ArchitectureComponentID.Equals(componentID))
             {
-                SelectedPlace = place;
+                _selectedPlace = place;
                 return;
             }
         }
-        if (SelectedPlace == null)
+        if (_selectedPlace == null)
         {
             return;
         }
@@ -108,8 +84,8 @@ public class TokkensMinigameComponentLogic : BaseMinigameComponentLogic
         {
             if (place.Value == TokkensMinigameObjectValueEnum.Empty && place.Place.ArchitectureComponentID.Equals(componentID))
             {
-                MoveToken(SelectedPlace, place, time);
-                SelectedPlace = null;
+                MoveToken(_selectedPlace, place, time);
+                _selectedPlace = null;
                 CheckForEndgame();
                 return;
             }
@@ -123,6 +99,6 @@ public class TokkensMinigameComponentLogic : BaseMinigameComponentLogic
         from.Token = null;
         from.Value = TokkensMinigameObjectValueEnum.Empty;
         // Run by this logic, the order moves the token's scene instance, which it finds by ID.
-        ExecuteLogicOrder(GeneralCommands.CreateChangeCoordsLogicOrderOverTime(to.Token, time, MoveAnimationCurve, MoveAnimationCurve, to.Place.LayerComponentCoord));
+        ExecuteLogicOrder(GeneralCommands.CreateChangeCoordsLogicOrderOverTime(to.Token, time, _moveAnimationCurve, _moveAnimationCurve, to.Place.LayerComponentCoord));
     }
 }
