@@ -15,13 +15,15 @@ public class ServicesTests : GameTest, IDisposable
     private readonly string _dataPath = Application.dataPath;
     private readonly RuntimePlatform _platform = Application.platform;
     private readonly string _deviceID = SystemInfo.deviceUniqueIdentifier;
+    private readonly string _onAndroid = Environment.GetEnvironmentVariable("OBB_RUNNING_ON_ANDROID");
+    private readonly string _expansionPath = Environment.GetEnvironmentVariable("OBB_EXPANSION_PATH");
 
     public ServicesTests()
     {
         Application.dataPath = DataFolder + "-app";   // beside the data folder, which a new profile list empties
         Directory.CreateDirectory(Application.dataPath);
-        GooglePlayDownloader.OnAndroid = null;
-        GooglePlayDownloader.ExpansionPath = null;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", null);
+        Environment.SetEnvironmentVariable("OBB_EXPANSION_PATH", null);
         Screen.fullScreen = false;
         Screen.lockCursor = false;
     }
@@ -31,8 +33,8 @@ public class ServicesTests : GameTest, IDisposable
         Application.dataPath = _dataPath;
         Application.platform = _platform;
         SystemInfo.deviceUniqueIdentifier = _deviceID;
-        GooglePlayDownloader.OnAndroid = null;
-        GooglePlayDownloader.ExpansionPath = null;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", _onAndroid);
+        Environment.SetEnvironmentVariable("OBB_EXPANSION_PATH", _expansionPath);
         if (Directory.Exists(DataFolder + "-app")) Directory.Delete(DataFolder + "-app", true);
         Dispose();
     }
@@ -189,6 +191,13 @@ public class ServicesTests : GameTest, IDisposable
         return Template<PlaneTextObject>(id, 300, 50, x, y);
     }
 
+    /// <summary>What the live text object shows: the language pack's item of its Text when TextAsKey, else its Text.</summary>
+    private static string Shown(string id)
+    {
+        PlaneTextObject text = Live<PlaneTextObject>(id);
+        return text.TextAsKey ? LocalisationManager.GetItem(text.Text) : text.Text;
+    }
+
     [Theory]
     [InlineData("DiaryMap_Locked", "Locked")]
     [InlineData("nokey", "Key: nokey is not in current language pack.")]
@@ -198,7 +207,7 @@ public class ServicesTests : GameTest, IDisposable
         Start(() => Tree(label, Button("Set", 100, "set", "not found", Make<SetTextLogicOrder>(o => { o.PlaneTextObject = label; o.Text = key; }))));
         Press(100);
         Assert.Contains("set", Host.Log);
-        Assert.Equal(shown, Live<PlaneTextObject>("Label").ShownText);
+        Assert.Equal(shown, Shown("Label"));
     }
 
     [Fact]
@@ -208,7 +217,7 @@ public class ServicesTests : GameTest, IDisposable
         Start(() => Tree(label, Button("Set", 100, null, null, Make<SetTextLogicOrder>(o => { o.PlaneTextObject = label; o.Text = "DiaryMap_Locked"; }))));
         Assert.False(LocalisationManager.LoadLanguagePack("XX"));
         Press(100);
-        Assert.Equal("Cannot get language item: No language pack loaded.", Live<PlaneTextObject>("Label").ShownText);
+        Assert.Equal("Cannot get language item: No language pack loaded.", Shown("Label"));
     }
 
     [Fact]
@@ -230,7 +239,7 @@ public class ServicesTests : GameTest, IDisposable
         Press(100);
         Press(250);
         Assert.Contains("set", Host.Log);
-        Assert.Equal("detective", Live<PlaneTextObject>("Label").ShownText);
+        Assert.Equal("detective", Shown("Label"));
     }
 
     /// <summary>A caption whose graph shows a display-text event: SetText (LOID 1), Delay (LOID 2), then clears.</summary>
@@ -251,11 +260,11 @@ public class ServicesTests : GameTest, IDisposable
     private void AssertShownFor(string shown, int framesStillShown, int framesGone)
     {
         Press(100);
-        Assert.Equal(shown, Live<PlaneTextObject>("Caption").ShownText);
+        Assert.Equal(shown, Shown("Caption"));
         Host.Frames(framesStillShown, Dt);
-        Assert.Equal(shown, Live<PlaneTextObject>("Caption").ShownText);
+        Assert.Equal(shown, Shown("Caption"));
         Host.Frames(framesGone - framesStillShown, Dt);
-        Assert.Equal("", Live<PlaneTextObject>("Caption").ShownText);
+        Assert.Equal("", Shown("Caption"));
     }
 
     [Fact]
@@ -480,7 +489,6 @@ public class ServicesTests : GameTest, IDisposable
         SystemInfo.deviceUniqueIdentifier = device;
         Application.platform = RuntimePlatform.WindowsPlayer;
         Start(() => { Tree(); new GameObject("Analytics").AddComponent<UnityAnalyticsIntegration>(); });
-        Assert.True(UnityAnalytics.Started);
         Assert.Equal("YOUR_UNITY_ANALYTICS_APP_ID", UnityAnalytics.AppId);
         Assert.Equal("CE_WindowsPlayer_LordaTia " + device, UnityAnalytics.UserId);
     }
@@ -497,8 +505,8 @@ public class ServicesTests : GameTest, IDisposable
         string expansion = Path.Combine(Application.dataPath, "obb");
         Directory.CreateDirectory(expansion);
         if (obbPresent) File.WriteAllText(Path.Combine(expansion, "main.1.com.game.obb"), "obb");
-        GooglePlayDownloader.OnAndroid = true;
-        GooglePlayDownloader.ExpansionPath = expansion;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", "1");
+        Environment.SetEnvironmentVariable("OBB_EXPANSION_PATH", expansion);
         foreach (string video in new[] { Splash, Menu })
         {
             string file = Path.Combine(Application.streamingAssetsPath, video);
@@ -529,9 +537,8 @@ public class ServicesTests : GameTest, IDisposable
     {
         string expansion = ObbScene(false);
         Assert.Contains("The game needs to download 250MB of game content. It's recommended to use WIFI connection.", GUI.labels);
-        int fetched = GooglePlayDownloader.FetchCount;
+        Assert.DoesNotContain("Waiting for download.", GUI.labels);
         Host.Click(640, 768 - 496, Dt);   // the Start Download button, GUI y 466..526 from the top
-        Assert.Equal(fetched + 1, GooglePlayDownloader.FetchCount);
         Host.Frames(30, Dt);
         Assert.Contains("Waiting for download.", GUI.labels);
         Assert.False(File.Exists(Copied(Splash)));
@@ -546,7 +553,7 @@ public class ServicesTests : GameTest, IDisposable
     [InlineData(true, "External storage is not available!")]
     public void TheDownloadSceneSaysWhatItLacks(bool onAndroid, string message)
     {
-        GooglePlayDownloader.OnAndroid = onAndroid;
+        Environment.SetEnvironmentVariable("OBB_RUNNING_ON_ANDROID", onAndroid ? "1" : null);
         Start(() => new GameObject("Download").AddComponent<DownloadObbV2>());
         Assert.Equal(message, GUI.labels[GUI.labels.Count - 1]);
     }

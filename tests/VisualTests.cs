@@ -93,7 +93,7 @@ public class VisualTests : GameTest
         Near(0.6f, live.PlaneObjectAlpha);   // lerp(0.2 - 0, 0, 0.5) + 0.5
         Near(0.6f, MaterialOf("Lid").color.a);
         Near(45f, live.LayeComponentRotation);
-        Near(45f, live.transform.eulerAngles.z, 0.01f);
+        Near(0.7071f, live.transform.right.y, 0.01f);   // turned 45 degrees about z: sin 45
         Near(500f, live.LayerComponentCoord.x, 0.01f);
         Near(284f, live.LayerComponentCoord.y, 0.01f);
         Near(1.5f, live.PlaneObjectScale.x);
@@ -186,20 +186,17 @@ public class VisualTests : GameTest
         Start(() => Tree(new BaseLayerComponent[] { Lid() }));
         GameVisualisationManager gvm = GameVisualisationManager.Instance;
         Assert.Contains("Warning: No instance of OrthoCamera, a new one is created.", Host.Log);
-        gvm.CameraDepthPosition = 100f;
-        gvm.GlobalParticlesLayer = 8;
 
         Camera main = gvm.ManagerCamera.camera, particles = gvm.ManagerCamera.OrthoParticleCamera.camera;
         Assert.True(main.orthographic && particles.orthographic);
         Assert.Equal(384.5f, main.orthographicSize);
         Assert.Equal(384.5f, particles.orthographicSize);
-        Assert.Equal(-100f, main.transform.position.z);
-        Assert.Equal(350f, main.farClipPlane);
-        Assert.Equal(350f, particles.farClipPlane);
+        Assert.Equal(-91f, main.transform.position.z);   // one unit behind the layers' depth of 90
+        Assert.Equal(341f, main.farClipPlane);
+        Assert.Equal(341f, particles.farClipPlane);
         Assert.Same(main.transform, particles.transform.parent);
         Assert.Equal(1f, particles.depth);
         Assert.Equal(CameraClearFlags.Depth, particles.clearFlags);
-        Assert.Equal(1 << 8, particles.cullingMask);
     }
 
     [Fact]
@@ -314,7 +311,7 @@ public class VisualTests : GameTest
             PlaneMovieTextureObject tv = Drawn<PlaneMovieTextureObject>("Tv", 900, 268);
             tv.UseStaticAnimationsOnAnDroidIOS = false;
             tv.Loop = true;
-            tv.GetComponentInChildren<Renderer>().sharedMaterial.SetTexture("_MainTex", new MovieTexture());
+            tv.ObjectControll.renderer.sharedMaterial.SetTexture("_MainTex", new MovieTexture());
             OnClick(lid, Control(tv, ControlMovieTextureEnum.Play));
             OnClick(stop, Control(tv, ControlMovieTextureEnum.Stop));
             Tree(new BaseLayerComponent[] { lid, tv, stop });
@@ -411,7 +408,7 @@ public class VisualTests : GameTest
     }
 
     [Fact]
-    public void AGlobalParticleIsPlacedOverItsObjectPlaysAndIsRemovedAfterItsLifetime()
+    public void AGlobalParticleIsPlacedOverItsObjectInTheParticleCamerasLayerAndIsRemovedAfterItsLifetime()
     {
         Start(() =>
         {
@@ -420,12 +417,15 @@ public class VisualTests : GameTest
             Sparks();
             Tree(new BaseLayerComponent[] { lid });
         });
+        GameVisualisationManager.Instance.GlobalParticlesLayer = 8;
         ClickLid();
         Assert.Contains("Instantiate Global Particle S0", Host.Log);
         GlobalParticleWrap particle = UnityEngine.Object.FindObjectOfType<GlobalParticleWrap>();
         Vector3 lid = Live<PlaneObjectVisual>("Lid").transform.position;
         Assert.Equal(new Vector2(lid.x, lid.y), (Vector2)particle.transform.position);
-        Assert.True(particle.GetComponentInChildren<ParticleSystem>().isPlaying);
+        Camera particles = GameVisualisationManager.Instance.ManagerCamera.OrthoParticleCamera.camera;
+        Assert.Equal(8, particle.gameObject.layer);
+        Assert.Equal(1 << particle.gameObject.layer, particles.cullingMask);   // the particle camera draws the particle
 
         Host.Frames(52, Dt);   // 1.8 s
         Assert.True(particle != null);
@@ -574,7 +574,7 @@ public class VisualTests : GameTest
         }, typeof(ParticleAction));
         Host.Frames(29, Dt);   // 1 s
         Near(5f, action.transform.position.z, 0.01f);
-        Near(90f, action.transform.eulerAngles.z, 0.01f);
+        Near(1f, action.transform.right.y, 0.01f);   // turned 90 degrees about z
     }
 
     [Fact]

@@ -11,8 +11,6 @@ namespace UnityEngine
         internal bool isAsset;
         private bool _activeSelf = true;
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name) : this(name, new Type[0]) { }
 
         public GameObject(string name, params Type[] components) : this(name, false, components) { }
@@ -92,12 +90,6 @@ namespace UnityEngine
             if (!includeInactive && !t.gameObject.activeSelf) return;
             found.AddRange(t.gameObject.GetComponents<T>());
             foreach (Transform child in t.children) Collect(child, includeInactive, found);
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
         }
 
         public static GameObject Find(string name)
