@@ -153,6 +153,9 @@ public class ApplySceneLogicOrder : BaseGUILogicOrder {
             // Destroy not needed children.
             BaseLayerComponent[] parentSceneChildrenClone = parentComponent.LayerSystemCache.SceneChildren.ToArray();
             foreach (BaseLayerComponent sceneChild in parentSceneChildrenClone) {
+                if (sceneChild == null) {
+                    continue;
+                }
                 // Check if child is in scene definitions children
                 if (!sd.IsInChildren(sceneChild.ArchitectureComponentID, sceneChild.InstanceSign)) {
                     // Destroy component.
@@ -242,6 +245,7 @@ public class ApplySceneLogicOrder : BaseGUILogicOrder {
     public override void InitialiseLogicOrder() {
         this.AvailableSignalsIN = NodeSlotsFlags.S0;
         this.AvailableSignalsOUT = NodeSlotsFlags.S0;
+        this.FadeINDuration = this._fadeInDuration;
     }
 
     public override BaseLogicOrder MakeCopyOfLogicOrder() {
