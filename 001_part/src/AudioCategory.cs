@@ -92,7 +92,8 @@ public class AudioCategory
 	{
 		AudioItem newItem = new AudioItem(_audioManager, audioClip);
 		int existingItemIndex = -1;
-		if (this.ContainsItem(newItem.audioItemName, out existingItemIndex, true))
+		Array.Sort<AudioItem>(audioItems); // Sort because data maybe loaded from disk without sorting.
+		if (this.ContainsItem(newItem.audioItemName, out existingItemIndex, false))
 		{
 			if (selectIfAlreadyThere)
 			{
