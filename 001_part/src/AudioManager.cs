@@ -587,6 +587,14 @@ public class AudioManager : MonoSingleton<AudioManager>
 			}
 		}
 
+		if (_currentAmbientAudioObject != null)
+		{
+			if (_currentAmbientAudioObject.AudioCategory.Equals(categoryName))
+			{
+				_currentAmbientAudioObject.ChangeCategoryVolume(currentCategory.categoryVolume);
+			}
+		}
+
 		for (int i = 0; i < _currentSoundAudioObjects.Length; i++)
 		{
 			if (_currentSoundAudioObjects[i] != null)
