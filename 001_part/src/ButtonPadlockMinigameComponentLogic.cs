@@ -190,7 +190,7 @@ public class ButtonPadlockMinigameComponentLogic : BaseMinigameComponentLogic
 				rootNumber++;
 			}
 		}
-		if(rootNumber > 1)
+		if(rootNumber != 1)
 		{
 			Debug.LogError("ButtonPadlockMinigame needs exactly one root element!");
 		}
@@ -354,7 +354,7 @@ public class ButtonPadlockMinigameComponentLogic : BaseMinigameComponentLogic
 
 	private void StartMovement()
 	{
-		if(ButtonPadlockAnimations.Count <= 0){return;}
+		if(ButtonPadlockAnimations.Count <= 0){MovementFinished();return;}
 		ElapsedTime = 0.0f;
 		PadlockIsMoving = true;
 	}
