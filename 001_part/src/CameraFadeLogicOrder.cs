@@ -69,6 +69,8 @@ SlotsOut: S0-Always returned.";
         AvailableSignalsIN = NodeSlotsFlags.S0;
 
         AvailableSignalsOUT = NodeSlotsFlags.S0;
+
+        FadeDuration = _fadeDuration;
     }
 
     public override BaseLogicOrder MakeCopyOfLogicOrder()
