@@ -348,8 +348,8 @@ public class CenteredRingsComponentLogic : BaseMinigameComponentLogic
 
 	private void StartMovement()
 	{
-		// Returns without playing a sound when no animation was queued.
-		if(CenteredRingsAnimations.Count <= 0){return;}
+		// When no animation was queued, checks for the end at once and returns without playing a sound.
+		if(CenteredRingsAnimations.Count <= 0){CheckForEndgame();return;}
 		AudioManager.PlaySound(TurnSoundItem);
 		ElapsedTime = 0.0f;
 		RingsAreMoving = true;
