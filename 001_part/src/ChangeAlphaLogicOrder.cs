@@ -301,6 +301,7 @@ public class ChangeAlphaLogicOrder : BaseGUILogicOrder
 
 		if (this.HierarchicalEffectOnSceneChildren)
 		{
+			this._planeObjectVisualArray = null;
 			if (this.HierarchicalStartObject == null)
 				return;
 
@@ -407,13 +408,13 @@ public class ChangeAlphaLogicOrder : BaseGUILogicOrder
 		temp.InstantNewAlpha = this.InstantNewAlpha;
 		temp.AlphaCurve = this.AlphaCurve;
 		temp.AffectedObjectsCount = this.AffectedObjectsCount;
-		temp.AffectedObjectsArray = this.AffectedObjectsArray;
+		temp.AffectedObjectsArray = (PlaneObjectVisual[])this.AffectedObjectsArray.Clone();
 		temp.UseIDI = this.UseIDI;
 		temp.InterpolateFromCurrent = this.InterpolateFromCurrent;
 		temp.HierarchicalEffectOnSceneChildren = this.HierarchicalEffectOnSceneChildren;
 		temp.HierarchicalStartObject = this.HierarchicalStartObject;
 		temp.ExcludeFromHierarchyCount = this.ExcludeFromHierarchyCount;
-		temp.ExcludeFromHierarchyArray = this.ExcludeFromHierarchyArray;
+		temp.ExcludeFromHierarchyArray = (BaseLayerComponent[])this.ExcludeFromHierarchyArray.Clone();
 
 		return temp;
 	}
