@@ -272,7 +272,7 @@ public class ChangeAngleOverTimeLogicOrder : BaseGUILogicOrder
 		temp.NewAngle = this.NewAngle;
 		temp.Curve = this.Curve;
 		temp.AffectedObjectsCount = this.AffectedObjectsCount;
-		temp.AffectedObjectsArray = this.AffectedObjectsArray;
+		temp.AffectedObjectsArray = (BaseLayerComponent[])this.AffectedObjectsArray.Clone();
 		temp.UseIDI = this.UseIDI;
 
 		return temp;
