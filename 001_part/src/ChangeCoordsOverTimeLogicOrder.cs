@@ -301,7 +301,7 @@ public class ChangeCoordsOverTimeLogicOrder : BaseGUILogicOrder
 		temp.XCurve = this.XCurve;
 		temp.YCurve = this.YCurve;
 		temp.AffectedObjectsCount = this.AffectedObjectsCount;
-		temp.AffectedObjectsArray = this.AffectedObjectsArray;
+		temp.AffectedObjectsArray = (BaseLayerComponent[])this.AffectedObjectsArray.Clone();
 		temp.UseIDI = this.UseIDI;
 
 		return temp;
