@@ -224,7 +224,7 @@ public class ChangeGUIColorOverTimeLogicOrder : BaseGUILogicOrder
         newOrder.NewTintColor = NewTintColor;
         newOrder.Curve = Curve;
         newOrder.AffectedObjectsCount = AffectedObjectsCount;
-        newOrder.AffectedObjectsArray = AffectedObjectsArray;
+        newOrder.AffectedObjectsArray = (WithGUIElementsComponent[])AffectedObjectsArray.Clone();
         newOrder.UseIDI = UseIDI;
         return newOrder;
     }
