@@ -118,6 +118,7 @@ public class ChangePositionLogicOrder : BaseGUILogicOrder
     {
         if (LayerComponent == null)
         {
+            _layerComponentCache = null;
             return;
         }
         if (!ComponentManager.RetrieveLayerObject(LayerComponent.ArchitectureComponentID,
