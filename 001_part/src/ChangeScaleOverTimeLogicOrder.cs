@@ -238,7 +238,7 @@ public class ChangeScaleOverTimeLogicOrder : BaseGUILogicOrder
         newOrder.XCurve = XCurve;
         newOrder.YCurve = YCurve;
         newOrder.AffectedObjectsCount = AffectedObjectsCount;
-        newOrder.AffectedObjectsArray = AffectedObjectsArray;
+        newOrder.AffectedObjectsArray = (PlaneObjectVisual[])AffectedObjectsArray.Clone();
         newOrder.UseIDI = UseIDI;
         return newOrder;
     }
