@@ -264,6 +264,7 @@ SlotsOut: S0-Always returned.";
     public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
         _elapsedTime = 0f;
+        _planeObjectVisualArray = null;
         if (HierarchicalEffectOnSceneChildren)
         {
             if (HierarchicalStartObject == null)
@@ -375,12 +376,12 @@ SlotsOut: S0-Always returned.";
         baseLogicOrder.ShaderPropertyName = ShaderPropertyName;
         baseLogicOrder.Curve = Curve;
         baseLogicOrder.AffectedObjectsCount = AffectedObjectsCount;
-        baseLogicOrder.AffectedObjectsArray = AffectedObjectsArray;
+        baseLogicOrder.AffectedObjectsArray = AffectedObjectsArray.ToArray();
         baseLogicOrder.UseIDI = UseIDI;
         baseLogicOrder.HierarchicalEffectOnSceneChildren = HierarchicalEffectOnSceneChildren;
         baseLogicOrder.HierarchicalStartObject = HierarchicalStartObject;
         baseLogicOrder.ExcludeFromHierarchyCount = ExcludeFromHierarchyCount;
-        baseLogicOrder.ExcludeFromHierarchyArray = ExcludeFromHierarchyArray;
+        baseLogicOrder.ExcludeFromHierarchyArray = ExcludeFromHierarchyArray.ToArray();
 
         return baseLogicOrder;
     }
