@@ -252,7 +252,7 @@ SlotsOut: S0-Always returned.";
         baseLogicOrder.NewTintColor = NewTintColor;
         baseLogicOrder.Curve = Curve;
         baseLogicOrder.AffectedObjectsCount = AffectedObjectsCount;
-        baseLogicOrder.AffectedObjectsArray = AffectedObjectsArray;
+        baseLogicOrder.AffectedObjectsArray = (PlaneObjectVisual[])AffectedObjectsArray.Clone();
         baseLogicOrder.UseIDI = UseIDI;
         return baseLogicOrder;
     }
