@@ -326,7 +326,7 @@ public class ConditionGraph : BaseGraph
             foreach (BaseGraphNode graphNode in NodesList)
             {
                 ConditionGraphNode condNode = graphNode as ConditionGraphNode;
-                if (condNode.ConditionID.Equals(conditionID))
+                if (condNode != null && condNode.ConditionID.Equals(conditionID))
                 {
                     condNode.ConditionFulfilled = true;
                     return true;
@@ -351,7 +351,7 @@ public class ConditionGraph : BaseGraph
             foreach (BaseGraphNode graphNode in NodesList)
             {
                 ConditionGraphNode condNode = graphNode as ConditionGraphNode;
-                if (condNode.ConditionID.Equals(conditionID))
+                if (condNode != null && condNode.ConditionID.Equals(conditionID))
                 {
                     condNode.ConditionFulfilled = false;
                     return true;
