@@ -107,6 +107,8 @@ public class ControlMovieTextureLogicOrder : BaseGUILogicOrder
 		}
 
 
+		_result = NodeSlotsFlags.S0;
+
 		switch(MovieTextureAction)
 		{
 			case ControlMovieTextureEnum.Play:
