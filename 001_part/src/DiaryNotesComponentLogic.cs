@@ -532,7 +532,10 @@ public class DiaryNotesComponentLogic : WithGUIElementsComponentLogic
             {
                 DisablePictureAtIndex(i);
                 CurrentDiaryNotes.RemoveAt(i);
-                CurrentNoteIndex--;
+                if (i <= CurrentNoteIndex)
+                {
+                    CurrentNoteIndex--;
+                }
                 return true;
             }
         }
