@@ -455,7 +455,8 @@ public class DiaryObjectivesComponentLogic : GraphicArchitectureComponentLogic
 		}
 		catch
 		{
-			ClearDiaryObjectivesAction();
+			CurrentObjectives.Clear();
+			RefreshDisplayedObjectiveSlots();
 		}
 		finally
 		{
