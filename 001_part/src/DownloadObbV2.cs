@@ -7,6 +7,7 @@ using System.Collections.Generic;
 public class DownloadObbV2 : MonoBehaviour
 {
 	private bool execeutedFlag = false;
+	private bool downloadStarted = false;
     public GUISkin mySkin;
     public string nextScene = "SplashScreen"; // The scene that will be loaded after download
 
@@ -128,8 +129,9 @@ public class DownloadObbV2 : MonoBehaviour
             {
                 GUI.Label(new Rect(10, Screen.height / 2 - 100, Screen.width - 10, 60), "The game needs to download 250MB of game content. It's recommended to use WIFI connection.");
 				
-				if (GUI.Button(new Rect(10, Screen.height / 4 * 3 - 110, Screen.width - 20, 60), "Start Download"))
+				if (GUI.Button(new Rect(10, Screen.height / 4 * 3 - 110, Screen.width - 20, 60), "Start Download") && !downloadStarted)
 				{
+					downloadStarted = true;
 					GooglePlayDownloader.FetchOBB();
 					StartCoroutine(WaitForDataAndLoad()); // Start checking again after download
 				}
@@ -174,12 +176,15 @@ public class DownloadObbV2 : MonoBehaviour
             }
             if (!String.IsNullOrEmpty(unpackerWWW.error))
             {
+                Debug.LogError("Failed to read " + sapath + ": " + unpackerWWW.error);
+                unpackerWWW.Dispose();
                 yield break;
             }
             ProgressMsg = "First time preparation...";
             if (!Directory.Exists(Path.GetDirectoryName(Application.persistentDataPath + "/" + sapath)))
                 Directory.CreateDirectory(Path.GetDirectoryName(Application.persistentDataPath + "/" + sapath));
             File.WriteAllBytes(Application.persistentDataPath + "/" + sapath, unpackerWWW.bytes); //Copy assets into persistentDataPath
+            unpackerWWW.Dispose();
         }
         yield return 0;
     }

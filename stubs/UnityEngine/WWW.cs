@@ -4,7 +4,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    public sealed class WWW
+    public sealed class WWW : IDisposable
     {
         public WWW(string url)
         {
@@ -17,5 +17,11 @@ namespace UnityEngine
         public byte[] bytes { get; private set; }
         public string error { get; private set; }
         public bool isDone { get; private set; }
+
+        /// Lets go of the bytes read.
+        public void Dispose()
+        {
+            bytes = null;
+        }
     }
 }
