@@ -149,7 +149,7 @@ public class EventCreatorDisplayRNDTextLogicOrder : BaseGUILogicOrder
 
 		copy.ReceiverComponent = this.ReceiverComponent;
 		copy.RegularReactionCount = this.RegularReactionCount;
-		copy.RegularReactionKeys = this.RegularReactionKeys;
+		copy.RegularReactionKeys = (string[])this.RegularReactionKeys.Clone();
 
 		return copy;
 	}
