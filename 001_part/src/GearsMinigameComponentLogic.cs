@@ -369,7 +369,7 @@ public class GearsMinigameComponentLogic : BaseMinigameComponentLogic {
             // runtime descriptor points to the object the scene registered under that ID.
             PlaneObject obj;
             if (!ComponentManager.RetrievePlaneObject(StartingGearState[i].GearObject.ArchitectureComponentID,out obj)) {
-                Debug.Log("GearObject decribed in descriptor is not part of the scene! "+StartingGearState[i].GearObject.ArchitectureComponentID); return;
+                Debug.Log("GearObject decribed in descriptor is not part of the scene! "+StartingGearState[i].GearObject.ArchitectureComponentID); continue;
             }
 
             var objV = obj as PlaneObjectVisual;
@@ -377,7 +377,7 @@ public class GearsMinigameComponentLogic : BaseMinigameComponentLogic {
             desc.GearObject = objV;
 
             if (!ComponentManager.RetrievePlaneObject(StartingGearState[i].GearCurrentPlacedAt.ArchitectureComponentID,out obj)) {
-                Debug.Log("GearCurrentPlacedAt decribed in descriptor is not part of the scene! "+StartingGearState[i].GearCurrentPlacedAt.ArchitectureComponentID); return;
+                Debug.Log("GearCurrentPlacedAt decribed in descriptor is not part of the scene! "+StartingGearState[i].GearCurrentPlacedAt.ArchitectureComponentID); continue;
             }
             
             objV = obj as PlaneObjectVisual;
@@ -385,7 +385,7 @@ public class GearsMinigameComponentLogic : BaseMinigameComponentLogic {
             desc.GearCurrentPlacedAt = objV;
 
             if (!ComponentManager.RetrievePlaneObject(StartingGearState[i].FinalGearPlacement.ArchitectureComponentID,out obj)) {
-                Debug.Log("FinalGearPlacement decribed in descriptor is not part of the scene! "+StartingGearState[i].FinalGearPlacement.ArchitectureComponentID); return;
+                Debug.Log("FinalGearPlacement decribed in descriptor is not part of the scene! "+StartingGearState[i].FinalGearPlacement.ArchitectureComponentID); continue;
             }
             
             objV = obj as PlaneObjectVisual;
@@ -406,7 +406,7 @@ public class GearsMinigameComponentLogic : BaseMinigameComponentLogic {
 
             PlaneObject obj;
             if (!ComponentManager.RetrievePlaneObject(StartingGearPlaceState[i].GearPlaceObject.ArchitectureComponentID,out obj)) {
-                Debug.Log("GearPlaceObject decribed in descriptor is not part of the scene! "+StartingGearPlaceState[i].GearPlaceObject.ArchitectureComponentID); return;
+                Debug.Log("GearPlaceObject decribed in descriptor is not part of the scene! "+StartingGearPlaceState[i].GearPlaceObject.ArchitectureComponentID); continue;
             }
             
             var objV = obj as PlaneObjectVisual;
@@ -606,12 +606,13 @@ public class GearsMinigameComponentLogic : BaseMinigameComponentLogic {
 
     /// <summary>
     /// The clicked slot becomes the target even without an earlier hover. The gear is then placed
-    /// and the end condition is checked.
+    /// and the end condition is checked. A slot that holds another gear is refused.
     /// </summary>
     public void GearPlaceClickAction(string componentID) {
         if (HandIsEmpty()) { return; }
         var desc = FindGearPlaceDescByGearPlaceID(componentID);
         if (desc==null) { return;}
+        if (GearPlaceTaked(desc) && desc.GearPlaceObject != GearInHandDesc.GearCurrentPlacedAt) { return; }
 
         TakeGearPlaceUnderMouse(desc);
         PlaceItemFromHand();
