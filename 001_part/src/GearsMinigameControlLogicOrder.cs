@@ -74,6 +74,7 @@ public class GearsMinigameControlLogicOrder : BaseGUILogicOrder
 
     public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
+        _result = NodeSlotsFlags.S0;
         if (GearsMinigameComp == null)
         {
             return;
