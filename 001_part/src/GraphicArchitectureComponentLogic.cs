@@ -296,8 +296,6 @@ public class GraphicArchitectureComponentLogic : ArchitectureComponentLogic
             }
            CheckNewEventOnLogicGraph(logicGraph,logicEvent);
         }
-
-        base.NewEvent(logicEvent);
     }
 
 
