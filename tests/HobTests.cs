@@ -212,7 +212,10 @@ public class HobTests : GameTest
         Assert.DoesNotContain("And4: placingBackPhase", Host.Log);
         Wait(0.2f);
         Assert.Contains("And4: placingBackPhase", Host.Log);
-        for (int i = 0; i < 4; i++) ClickOn("Q" + i, "R" + i);
+        ClickOn("Q0", "R1");   // another item's place takes nothing
+        for (int i = 1; i < 4; i++) ClickOn("Q" + i, "R" + i);
+        Assert.DoesNotContain("And4: lastPhaseEnter", Host.Log);
+        ClickOn("Q0", "R0");
         Assert.Contains("And4: lastPhaseEnter", Host.Log);
         Assert.True(Shown("F"));
         Ended("And4", false);

@@ -860,6 +860,8 @@ public class HOBAnd4ItemsComponentLogic : BaseMinigameComponentLogic
     {
         if (OutroPhaseItemInHand == null) return;
 
+        if (!componentID.Equals(OutroPhaseItemInHand.descriptor.secondPhaseSceneItem.ArchitectureComponentID)) return;
+
         OutroPhaseItemInHand.OutroPhaseDone = true;
 
         GeneralCommands.SetVisibleAndEnabled(true, OutroPhaseItemInHand.descriptor.secondPhaseSceneItem, false, false);
