@@ -237,10 +237,10 @@ public class HintGraph : BaseGraph
 
         hopNumber = 0;
         nextHintComponent = null;
-        // useFlatPos starts true and keeps that value when the method returns early: no scene, no
+        // useFlatPos starts false and keeps that value when the method returns early: no scene, no
         // hint node, nothing unfulfilled, or a condition with no scene. Otherwise
         // QueryRuleDescriptors overwrites it.
-        useFlatPos = true;
+        useFlatPos = false;
         flatPos = Vector2.zero;
         lastMainScreenInPath = null;
 
