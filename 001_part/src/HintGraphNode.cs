@@ -296,8 +296,11 @@ public class HintGraphNode :BaseHintGraphNode
         }
         // The descriptor's conditions go back to the pool before it is removed, and the pool is
         // re-sorted so it stays ordered.
-        AvailableNodes.AddRange(HintRuleDescriptors[index].ConditionNodes);
-        AvailableNodes.Sort();
+        if (HintRuleDescriptors[index] != null)
+        {
+            AvailableNodes.AddRange(HintRuleDescriptors[index].ConditionNodes);
+            AvailableNodes.Sort();
+        }
         HintRuleDescriptors.RemoveAt(index);
         return true ;
     }
