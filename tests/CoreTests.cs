@@ -213,7 +213,7 @@ public class CoreTests : GameTest
         Host.SetTouches(Finger(510, TouchPhase.Moved), Finger(770, TouchPhase.Moved));
         Host.Frame(Dt);
         Assert.Equal(0, Count("Map: pinched"));
-        Host.SetTouches(Finger(540, TouchPhase.Moved), Finger(740, TouchPhase.Moved));
+        Host.SetTouches(Finger(520, TouchPhase.Moved), Finger(760, TouchPhase.Moved));   // a second slow step: 40 px in all
         Host.Frame(Dt);
         Host.SetTouches();
         Host.Frame(Dt);

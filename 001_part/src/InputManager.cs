@@ -306,10 +306,6 @@ public class InputManager : MonoSingleton<InputManager>
 							RightClicked();
 							DoubleTouchingBlocked = true;
 						}
-
-						// update the screen touch position
-						DownInputInfo.Set(touch1.position, Time.timeSinceLevelLoad);
-						UpInputInfo.Set(touch2.position, Time.timeSinceLevelLoad);
 					}
 				}
 			}
