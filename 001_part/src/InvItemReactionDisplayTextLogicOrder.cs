@@ -256,7 +256,7 @@ public class InvItemReactionDisplayTextLogicOrder : BaseGUILogicOrder
 		{
 			List<string> foundSpecificReactions = new List<string>();
 
-			for(int i = 0; i < SpecificReactionCount; i ++)
+			for(int i = 0; i < SpecificReactionItemID.Length; i ++)
 			{
 				if(invLogic.IsInventoryItemInHand(SpecificReactionItemID[i]))
 				{
@@ -271,10 +271,10 @@ public class InvItemReactionDisplayTextLogicOrder : BaseGUILogicOrder
 		}
 
 		//if we didnt find any specific reaction response, we resoort to default, but only if we have any default
-		if(!foundSpecific && DefaultReactionCount > 0)
+		if(!foundSpecific && DefaultReactionKeys.Length > 0)
 		{
 			receiver.ArchitectureComponentLogic.NewEvent(
-				new DisplayTextLogicEvent(logic,DefaultReactionKeys[RandomGenerators.MultipurposeRandomGenerator.Next(0, DefaultReactionCount)], true, 1, true));
+				new DisplayTextLogicEvent(logic,DefaultReactionKeys[RandomGenerators.MultipurposeRandomGenerator.Next(0, DefaultReactionKeys.Length)], true, 1, true));
 		}
 
 	}
@@ -304,11 +304,11 @@ public class InvItemReactionDisplayTextLogicOrder : BaseGUILogicOrder
 		copy.InventoryGameComponent = this.InventoryGameComponent;
 		copy.DisplayTextReceiver = this.DisplayTextReceiver;
 		copy.DefaultReactionCount = this.DefaultReactionCount;
-		copy.DefaultReactionKeys = this.DefaultReactionKeys;
+		copy.DefaultReactionKeys = (string[])this.DefaultReactionKeys.Clone();
 
 		copy.SpecificReactionCount = this.SpecificReactionCount;
-		copy.SpecificReactionKey = this.SpecificReactionKey;
-		copy.SpecificReactionItemID = this.SpecificReactionItemID;
+		copy.SpecificReactionKey = (string[])this.SpecificReactionKey.Clone();
+		copy.SpecificReactionItemID = (string[])this.SpecificReactionItemID.Clone();
 
 		return copy;
 	}
