@@ -55,8 +55,14 @@ public class LanguagePack
 
         foreach (XmlNode item in xmlLangItems)
         {
-            if (!AddItem(item.Attributes[Key].Value, item.InnerText))
-                Debug.LogWarning("Item with key: " + item.Attributes[Key].Value + " and value:" + item.InnerText + " could not be added. Check for duplicates or chek if key and value are not null.");
+            if (item.NodeType != XmlNodeType.Element)
+                continue;
+
+            XmlAttribute keyAttribute = item.Attributes[Key];
+            string key = keyAttribute != null ? keyAttribute.Value : null;
+
+            if (!AddItem(key, item.InnerText))
+                Debug.LogWarning("Item with key: " + key + " and value:" + item.InnerText + " could not be added. Check for duplicates or chek if key and value are not null.");
         }        
     }
 
