@@ -261,7 +261,7 @@ public class LogicManipulationLogicOrder : BaseGUILogicOrder
         if (!SendToSelf)
         {
             copy.MultipleObjectsCount = MultipleObjectsCount;
-            copy.MultipleObjectsArray = MultipleObjectsArray;
+            copy.MultipleObjectsArray = (BaseArchitectureComponent[])MultipleObjectsArray.Clone();
         }
 
         return copy;
