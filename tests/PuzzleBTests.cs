@@ -183,15 +183,17 @@ public class PuzzleBTests : GameTest
         Assert.False(Won("Tree"));
     }
 
-    [Fact]
-    public void MatchFindsPairsOnTheirValuesAndCoversAMismatchAgain()
+    [Theory]
+    [InlineData(0.2f)]
+    [InlineData(0f)]   // instant flips
+    public void MatchFindsPairsOnTheirValuesAndCoversAMismatchAgain(float time)
     {
         RandomGenerators.MultipurposeRandomGenerator = new System.Random(3);
         Start(() =>
         {
             MatchMinigameComponent game = Minigame<MatchMinigameComponent>("Match");
             var logic = LogicOf<MatchMinigameComponentLogic>(game);
-            logic.AnimationTime = logic.HideTime = 0.2f;
+            logic.AnimationTime = logic.HideTime = time;
             var pieces = new List<PlaneObjectVisual>();
             string[] ids = { "A1", "A2", "B1", "B2" };
             for (int i = 0; i < ids.Length; i++)

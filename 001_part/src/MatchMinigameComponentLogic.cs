@@ -570,6 +570,8 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 			AddToMovement(toFind.CoverVisualObject, 0f, AnimationTime);
 			AudioManager.PlaySound(FlipSoundItem);
 			StartMovement();
+			if (!StonesAreMoving)
+				MovementFinished();
 			return;
 		}
 	}
