@@ -96,7 +96,7 @@ public class CoreTests : GameTest
             foreach (PlaneObjectVisual po in new[] { back, front, wall, cover })
             {
                 LogicGraph graph = Graph(po, "click");
-                LogicEventVerifierGraphNode click = Verifier(graph, LeftClick());
+                LogicEventVerifierGraphNode click = Verifier(graph, Make<MouseClickEventVerifier>(v => { v.AcceptRightClick = true; v.AcceptMiddleClick = true; }));
                 Link(graph, click, NodeSlotsFlags.S0, Order(graph, Print(po.ArchitectureComponentID + " left")));
                 Link(graph, click, NodeSlotsFlags.S1, Order(graph, Print(po.ArchitectureComponentID + " right")));
                 Link(graph, click, NodeSlotsFlags.S2, Order(graph, Print(po.ArchitectureComponentID + " middle")));
@@ -186,7 +186,7 @@ public class CoreTests : GameTest
             Outs(On(a, LeftClick(), Make<EventCreatorMouseClickLogicOrder>(o => o.ArchitercureComponent = nowhere))[0], "click nowhere");
             On(b, Signal("ring"), Print("B rang"));
             LogicGraph graph = Graph(b, "click");
-            Link(graph, Verifier(graph, LeftClick()), NodeSlotsFlags.S1, Order(graph, Print("B right-clicked")));
+            Link(graph, Verifier(graph, Make<MouseClickEventVerifier>(v => v.AcceptRightClick = true)), NodeSlotsFlags.S1, Order(graph, Print("B right-clicked")));
             Tree(a, b);
         });
 
@@ -206,6 +206,7 @@ public class CoreTests : GameTest
             PlaneObjectVisual map = Obj("Map", 640, 384);
             map.PinchDetection = true;
             On(map, Make<MouseClickEventVerifier>(v => v.AcceptPinch = true), Print("Map: pinched"));
+            On(map, LeftClick(), Print("Map: clicked"));
             Tree(map);
         }, level);
         Host.SetTouches(Finger(500, TouchPhase.Began), Finger(780, TouchPhase.Began));
@@ -218,6 +219,7 @@ public class CoreTests : GameTest
         Host.SetTouches();
         Host.Frame(Dt);
         Assert.Equal(pinched ? 1 : 0, Count("Map: pinched"));
+        Assert.Equal(0, Count("Map: clicked"));   // a verifier for left clicks only lets the pinch pass by
     }
 
     [Fact]

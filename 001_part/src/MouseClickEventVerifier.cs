@@ -121,16 +121,16 @@ public class MouseClickEventVerifier : BaseGUILogicEventVerifier {
         switch(e.MouseClickType)
         {
             case MouseClickType.LeftClick:
-                flag = NodeSlotsFlags.S0;
+                if (_acceptLeftClick) flag = NodeSlotsFlags.S0;
                 break;
             case MouseClickType.RightClick:
-                flag = NodeSlotsFlags.S1;
+                if (_acceptRightClick) flag = NodeSlotsFlags.S1;
                 break;
             case MouseClickType.MiddleClick:
-                flag = NodeSlotsFlags.S2;
+                if (_acceptMiddleClick) flag = NodeSlotsFlags.S2;
                 break;
             case MouseClickType.Pinch:
-                flag = NodeSlotsFlags.S0;
+                if (_acceptPinch) flag = NodeSlotsFlags.S0;
                 break;
         }
 
