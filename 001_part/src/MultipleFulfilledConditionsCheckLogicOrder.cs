@@ -171,8 +171,8 @@ public class MultipleFulfilledConditionsCheckLogicOrder : BaseGUILogicOrder
 		copy.OrderDuration = this.OrderDuration;
 
 		copy.NumberOfChecks = this.NumberOfChecks;
-		copy.SelectedConditionGraphs = this.SelectedConditionGraphs;
-		copy.ConditionGraphNodes = this.ConditionGraphNodes;
+		copy.SelectedConditionGraphs = this.SelectedConditionGraphs.ToArray();
+		copy.ConditionGraphNodes = this.ConditionGraphNodes.ToArray();
 
 		return copy;
 	}
