@@ -142,8 +142,8 @@ public class MultipleStateCheckLogicOrder : BaseGUILogicOrder {
         copyOrder.AvailableSignalsOUT = this.AvailableSignalsOUT;
         copyOrder.OrderDuration = this.OrderDuration;
         copyOrder.NumberOfChecks = this.NumberOfChecks;
-        copyOrder.SelectedStateGraphs = this.SelectedStateGraphs;
-        copyOrder.StateGraphNodes = this.StateGraphNodes;
+        copyOrder.SelectedStateGraphs = (StateGraph[])this.SelectedStateGraphs.Clone();
+        copyOrder.StateGraphNodes = (StateGraphNode[])this.StateGraphNodes.Clone();
 
         return copyOrder;
     }
