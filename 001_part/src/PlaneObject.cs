@@ -24,6 +24,8 @@ public class PlaneObject : BaseLayerComponent {
     [SerializeField]
     private Vector2 _customBoxColliderOffset = Vector2.zero;
 
+    private bool _rightClickSubscribed;
+
 
 
     #region Getter and Setter
@@ -123,6 +125,8 @@ public class PlaneObject : BaseLayerComponent {
         }
         set {
             this._customizedBoxCollider = value;
+            this.RefreshColliderSize();
+            this.RefreshColliderCenter();
         }
     }
 
@@ -178,6 +182,7 @@ public class PlaneObject : BaseLayerComponent {
 
         if (this.PinchDetection) {
             InputManager.Instance.RightClicked += Input_RightClicked;
+            this._rightClickSubscribed = true;
         }
     }
 
@@ -197,8 +202,9 @@ public class PlaneObject : BaseLayerComponent {
     }
 
     protected override void OnDestroy() {
-        if (this.PinchDetection) {
+        if (this._rightClickSubscribed) {
             InputManager.Instance.RightClicked -= Input_RightClicked;
+            this._rightClickSubscribed = false;
         }
 
         base.OnDestroy();
