@@ -535,6 +535,10 @@ public class ProfileManager : MonoSingleton<ProfileManager> {
 				ProfilesList.Add(pdToAdd);
 			}
 		} catch {
+			if(reader != null) {
+				reader.Close();
+				reader = null;
+			}
 			//Creates one because the end of file exceptions or file doesn't exist
 			CreateNewDeafultProfilesListAndSave();
 		} finally {
