@@ -169,6 +169,7 @@ public class DiaryMapComponentLogic : GraphicArchitectureComponentLogic
             if (!IsCorrectMapLocationDescriptor(descItr))
             {
                 Debug.LogError("Map location in map:" + desc.MapID + "is not correct!");
+                return false;
             }
         }
 
