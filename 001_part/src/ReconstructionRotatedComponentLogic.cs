@@ -712,9 +712,23 @@ public class ReconstructionRotatedComponentLogic : BaseMinigameComponentLogic {
 				ItemInHandDesc.objectDescriptor.placedObject, 
 				GeneralCommands.CreateChangeAlphaLogicOrderOverTime(ItemInHandDesc.objectDescriptor.placedObject, UnSnapAnimDuration, AlphaCurveUnsnapPlace, false, 0));
 		}
-		// The cursor image comes back after leaving the slot, using the 0-angle texture and
-		// offset.
-		MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_0,ItemInHandDesc.objectDescriptor.inHandTextureOffset_0);
+		// The cursor image comes back after leaving the slot, using the texture and offset for
+		// the held angle.
+		switch (ItemInHandDesc.actualRotationState)
+		{
+			case FourRotationStateEnum.Rotation_90: 
+				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_90, ItemInHandDesc.objectDescriptor.inHandTextureOffset_90);
+				break;
+			case FourRotationStateEnum.Rotation_180: 
+				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_180, ItemInHandDesc.objectDescriptor.inHandTextureOffset_180);
+				break;
+			case FourRotationStateEnum.Rotation_270: 
+				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_270, ItemInHandDesc.objectDescriptor.inHandTextureOffset_270);
+				break;
+			default: 
+				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_0,ItemInHandDesc.objectDescriptor.inHandTextureOffset_0);
+				break;
+		}
 	}
 
     private void ClearMouseOverItem()
