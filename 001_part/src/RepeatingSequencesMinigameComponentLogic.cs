@@ -589,7 +589,7 @@ public class RepeatingSequencesMinigameComponentLogic : BaseMinigameComponentLog
         clickedObject.PlaneObject.ArchitectureComponentLogic.ExecuteLogicOrder(GeneralCommands.CreateChangeCoordsLogicOrderOverTime(((PlaneObjectVisual)clickedObject.PlaneObject), AnimationTime, AnimationCurve, AnimationCurve, clickedObject.ObjectInPosition));
 
         AudioManager.PlaySound(MoveAudioOtem);
-        if (clickedObject.ID.Equals(correctObjectInSequence.ID))
+        if (correctObjectInSequence != null && clickedObject.ID.Equals(correctObjectInSequence.ID))
         {
             // Only right clicks reset the idle timer.
             RestartInactiviryTimer();
