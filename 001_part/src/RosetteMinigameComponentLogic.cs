@@ -331,7 +331,8 @@ public class RosetteMinigameComponentLogic : BaseMinigameComponentLogic {
     /// <summary>
     /// Start and end come from the rosette's current rotation, the end being the current rotation
     /// plus the step; from 30 by 45 it animates from 30 to 75. A time of zero or less applies the
-    /// final angle at once and queues nothing, so StartMovement then has nothing to run.
+    /// final angle at once and checks for the end; it queues nothing, so StartMovement then has
+    /// nothing to run.
     /// </summary>
     private void AddToMovement (BaseLayerComponent rotatingObject, float startRot, float time, float byRotation)
     {
@@ -346,6 +347,7 @@ public class RosetteMinigameComponentLogic : BaseMinigameComponentLogic {
         else
         {
             MovingAlg(rotatingObject, rotatingObject.LayeComponentRotation, rotatingObject.LayeComponentRotation + byRotation, 1.0f);
+            CheckForEndgame();
         }
     }
 
