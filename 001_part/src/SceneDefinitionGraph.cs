@@ -130,7 +130,7 @@ public class SceneDefinitionGraph : BaseGraph {
 		if (set == false) {
 			if (NodesList.Count > 0) {
 				CurrentSceneDefinitionNode = (NodesList[0] as SceneDefinitionGraphNode);
-				if (CurrentSceneDefinitionNode == null) {
+				if (_currentSceneDefinitionNode == null) {
 					Debug.LogWarning("This should not happen: in SceneDefinitionGraph first node is not SceneDefinitionGraphNode!");
 				} else {
 					CurrentSceneDefinitionNode.SceneActive = true;                                    
@@ -148,6 +148,9 @@ public class SceneDefinitionGraph : BaseGraph {
 	/// <param name="nextSceneID">Next scene I.</param>
 	public bool MoveToAnotherScene(string nextSceneID) {
 		if (string.IsNullOrEmpty(nextSceneID)) {
+			return false;
+		}
+		if (CurrentSceneDefinitionNode == null) {
 			return false;
 		}
 		// if standing at the same location, we allow this action
