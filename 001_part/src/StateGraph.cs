@@ -173,10 +173,10 @@ public class StateGraph : BaseGraph
 		if (!initSet)
 		{	if (this.NodesList.Count > 0) 
 			{	CurrentStateNode = this.NodesList[0] as StateGraphNode;
-				if (CurrentStateNode == null)
+				if (this._currentStateNode == null)
 					Debug.LogWarning("This should not happen: in StateGraph first node is not StateGraphNode!");
 				else
-					CurrentStateNode.StateActive = true;
+					this._currentStateNode.StateActive = true;
 			}
 			else
 				Debug.LogError("State graph with no nodes. cannot set to init state");
@@ -188,6 +188,9 @@ public class StateGraph : BaseGraph
 		if (string.IsNullOrEmpty(nextStateID)) 
 			return false;
 			
+		if (CurrentStateNode == null)
+			return false;
+
 		if (nextStateID.Equals(CurrentStateNode.StateID))
 			return true; //desired state is already set
 			
