@@ -498,6 +498,10 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
     /// </summary>
     private void SetIndicators()
     {
+        if(CurrentIndicators == null || CurrentState.Count < 9)
+        {
+            return;
+        }
         GeneralCommands.SetColor(false, CurrentIndicators.FirstRowIndicator,
             (CurrentState[0].Value + CurrentState[1].Value + CurrentState[2].Value != 15) ?
             CurrentIndicators.ColorOFF : CurrentIndicators.ColorON);
@@ -633,10 +637,11 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
 
     private void StartMovement()
     {
-        // With nothing queued (an instant swap, or a swap with missing visuals), the flag stays
-        // false and Update stays idle.
+        // With nothing queued (an instant swap, or a swap with missing visuals), the move finishes
+        // at once and Update stays idle.
         if(Sum15MinigameAnimations.Count <= 0)
         {
+            MovementFinished();
             return;
         }
         ElapsedTime = 0.0f;
@@ -789,7 +794,7 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
                         s1.ArchitectureComponentLogic.ExecuteLogicOrder(GeneralCommands.CreateChangeAlphaLogicOrderOverTime(Selector1Object, SelectorTurningDuration, SelectorTurningOnAnim), 0);
                     }
                     PlaneObjectVisual ps = GeneralCommands.Get_PlaneObjectVisual_FromScene(CurrentState[FirstIndexSelected].PlaneObject.ArchitectureComponentID);
-                    if(ps != null)
+                    if(ps != null && s1 != null)
                     {
                         // Moves the selector onto the chosen stone's current position.
                         s1.LayerComponentCoord = ps.LayerComponentCoord;
@@ -844,7 +849,10 @@ public class Sum15MinigameComponentLogic: BaseMinigameComponentLogic
         if(Selector1Object != null && !excludeAnim)
         {
             PlaneObjectVisual s1 = GeneralCommands.Get_PlaneObjectVisual_FromScene(Selector1Object.ArchitectureComponentID);
-            s1.ArchitectureComponentLogic.ExecuteLogicOrder(GeneralCommands.CreateChangeAlphaLogicOrderOverTime(Selector1Object, SelectorTurningDuration, SelectorTurningOffAnim), 0);
+            if(s1 != null)
+            {
+                s1.ArchitectureComponentLogic.ExecuteLogicOrder(GeneralCommands.CreateChangeAlphaLogicOrderOverTime(Selector1Object, SelectorTurningDuration, SelectorTurningOffAnim), 0);
+            }
         }
     }
 }
