@@ -411,6 +411,10 @@ public class SwapSequenceMinigameComponentLogic : BaseMinigameComponentLogic
         SwapStonePositions(slot1, slot2);
         // This call comes after AddToMovement because it starts only when the queue is not empty.
         StartMovement();
+        if (!StonesAreMoving)
+        {
+            CheckForEndgame();
+        }
     }
 
     /// <summary>
