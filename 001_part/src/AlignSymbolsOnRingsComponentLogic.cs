@@ -364,9 +364,11 @@ public class AlignSymbolsOnRingsComponentLogic : BaseMinigameComponentLogic
 
 	private void StartMovement()
 	{
-		// With nothing queued, there is no sound and no movement state, and the action ends here.
+		// With nothing queued, there is no sound and no movement state; the end is checked at once
+		// and the action ends here.
 		if(CenteredRingsAnimations.Count <= 0)
 		{
+			CheckForEndgame();
 			return;
 		}
 
