@@ -338,10 +338,13 @@ public class MagicTreeComponentLogic : BaseMinigameComponentLogic
 	
 	private void StartMovement()
 	{
-		// With nothing queued, no sound plays and RingsAreMoving stays false. MovementFinished,
-		// and with it CheckForEndgame, is then not reached.
+		// With nothing queued, no sound plays and RingsAreMoving stays false, and the end is
+		// checked at once.
 		if (this.CenteredRingsAnimations.Count <= 0)
+		{
+			this.CheckForEndgame();
 			return;
+		}
 		
 		AudioManager.PlaySound(this.TurnSoundItem);
 		
