@@ -72,6 +72,7 @@ public class HobPairsControlLogicOrder : BaseGUILogicOrder
 
     public override void OrderExecutionStart(float timeStart, NodeSlotsFlags signalINFlags, ArchitectureComponentLogic logic)
     {
+        _result = NodeSlotsFlags.S0;
         if (this.HOBPairsGameComponent == null)
         {
             return;
