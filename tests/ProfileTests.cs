@@ -1,4 +1,4 @@
-// Profiles (issue 4): creating, selecting and deleting profiles from menu graphs, profile flags, per-profile object
+// Profiles: creating, selecting and deleting profiles from menu graphs, profile flags, per-profile object
 // data and Unity scene changes, each run from scenes built in code through the host.
 using System.Collections.Generic;
 using System.IO;

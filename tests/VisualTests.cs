@@ -1,4 +1,4 @@
-// Issue 6 (Visual): tweens, camera, flip-book planes, global particles and the 002_part effect scripts,
+// Visual: tweens, camera, flip-book planes, global particles and the effect scripts,
 // each run from a scene built in code with frames of a known delta time.
 using System;
 using System.Collections.Generic;
@@ -466,7 +466,7 @@ public class VisualTests : GameTest
     }
     #endregion
 
-    #region Effect scripts (002_part)
+    #region Effect scripts
     /// <summary>Loads a scene of one GameObject with the given components, set up by the caller, and runs its first frame.</summary>
     private static T Effect<T>(Action<GameObject> setup, params Type[] components) where T : Component
     {
