@@ -1,4 +1,4 @@
-// Puzzle minigames whose logic was missing (SimpleSequence, SoundSequence, Pipes, PickLock, Padlock, Tokkens), each won
+// Puzzle minigames, fourth part (SimpleSequence, SoundSequence, Pipes, PickLock, Padlock, Tokkens), each won
 // through its control order from the pieces' click graphs; the scenes come from PuzzleAScene (PuzzleATests.cs).
 using System;
 using System.Collections.Generic;
@@ -7,7 +7,7 @@ using Xunit;
 using static SceneBuilder;
 using static PuzzleAScene;
 
-public class PuzzleCTests2 : GameTest
+public class PuzzleDTests : GameTest
 {
     /// <summary>Segment buttons B0.. at x 300, 600, 900 (y 300) in their sequence order, each running the order, with
     /// the indicators L0.. above them; the minigame prints its reset signal.</summary>
