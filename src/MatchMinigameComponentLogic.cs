@@ -130,16 +130,16 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 	/// <summary>
 	/// Fades currently running; stepped by Update and emptied by MovementFinished.
 	/// </summary>
-	private List<MatchMinigameObjectAnimation> _sum15MinigameAnimations = new List<MatchMinigameObjectAnimation>();
-	public List<MatchMinigameObjectAnimation> Sum15MinigameAnimations
+	private List<MatchMinigameObjectAnimation> _matchMinigameAnimations = new List<MatchMinigameObjectAnimation>();
+	public List<MatchMinigameObjectAnimation> MatchMinigameAnimations
 	{
 		get
 		{
-			if (_sum15MinigameAnimations == null)
-				_sum15MinigameAnimations = new List<MatchMinigameObjectAnimation>();
-			return _sum15MinigameAnimations;
+			if (_matchMinigameAnimations == null)
+				_matchMinigameAnimations = new List<MatchMinigameObjectAnimation>();
+			return _matchMinigameAnimations;
 		}
-		private set { _sum15MinigameAnimations = value; }
+		private set { _matchMinigameAnimations = value; }
 	}
 	
 	
@@ -195,15 +195,15 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 			return;
 		
 		this.ElapsedTime += Time.deltaTime;
-		for (int i = 0; i < this.Sum15MinigameAnimations.Count; i++)
+		for (int i = 0; i < this.MatchMinigameAnimations.Count; i++)
 		{
-			if (this.Sum15MinigameAnimations[i] == null)
+			if (this.MatchMinigameAnimations[i] == null)
 				continue;
-			if (this.Sum15MinigameAnimations[i].DoneFlag)
+			if (this.MatchMinigameAnimations[i].DoneFlag)
 				continue;
 			
 			float animationPhase = 0f;
-			if (this.Sum15MinigameAnimations[i].Time == 0f)
+			if (this.MatchMinigameAnimations[i].Time == 0f)
 			{
 				animationPhase = 1f;
 			}
@@ -211,14 +211,14 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 			{
 				// Example: 0.25 s into a 0.5 s fade gives phase 0.5, which the curve then
 				// reshapes.
-				animationPhase = Mathf.Clamp01(this.ElapsedTime / this.Sum15MinigameAnimations[i].Time);
+				animationPhase = Mathf.Clamp01(this.ElapsedTime / this.MatchMinigameAnimations[i].Time);
 			}
 			
-			MovingAlg(this.Sum15MinigameAnimations[i].PlaneObjectVisual, this.Sum15MinigameAnimations[i].StartAlpha, 
-			          this.Sum15MinigameAnimations[i].EndAlpha, animationPhase);
+			MovingAlg(this.MatchMinigameAnimations[i].PlaneObjectVisual, this.MatchMinigameAnimations[i].StartAlpha, 
+			          this.MatchMinigameAnimations[i].EndAlpha, animationPhase);
 			
 			if (animationPhase == 1)
-				this.Sum15MinigameAnimations[i].DoneFlag = true;
+				this.MatchMinigameAnimations[i].DoneFlag = true;
 		}
 		
 		// Runs once after the last fade ends, whether that was a reveal or a hide.
@@ -256,7 +256,7 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 	
 	private bool AllSwapStonesAnimationsDone()
 	{
-		foreach (MatchMinigameObjectAnimation mmoa in this.Sum15MinigameAnimations)
+		foreach (MatchMinigameObjectAnimation mmoa in this.MatchMinigameAnimations)
 		{
 			if (mmoa == null)
 				continue;;
@@ -444,7 +444,7 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 	{
 		this.StonesAreMoving = false;
 		// Cleared first, so the hide fade queued below starts a fresh batch.
-		this.Sum15MinigameAnimations.Clear();
+		this.MatchMinigameAnimations.Clear();
 
 		if (BothCardVisible())
 		{
@@ -485,7 +485,7 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 	
 	private void StartMovement()
 	{
-		if (this.Sum15MinigameAnimations.Count <= 0)
+		if (this.MatchMinigameAnimations.Count <= 0)
 			return;
 		
 		this.ElapsedTime = 0f;
@@ -529,7 +529,7 @@ public class MatchMinigameComponentLogic : BaseMinigameComponentLogic
 		
 		if (time > 0f)
 		{
-			this.Sum15MinigameAnimations.Add(new MatchMinigameObjectAnimation(visualObject , visualObject.PlaneObjectAlpha, endAlpha, time));
+			this.MatchMinigameAnimations.Add(new MatchMinigameObjectAnimation(visualObject , visualObject.PlaneObjectAlpha, endAlpha, time));
 		} 
 		else
 		{
