@@ -629,8 +629,24 @@ public class ReconstructionRotatedComponentLogic : BaseMinigameComponentLogic {
 		
 		ItemInHandDesc = desc;
 		
-		// The cursor image matches the piece's current angle. An unexpected state falls back to
-		// the 0 texture and offset.
+		ShowItemInHandAsCursor(desc);
+		
+		// Protects the take click from LateUpdate, which runs later in the same frame.
+		DoNotClearHandInLateUpdate = true;
+		
+		GeneralCommands.SetVisibleAndEnabled(true, desc.objectDescriptor.notPlacedObject, false, false);
+		
+		// The gizmos are hidden while a piece is held; ClearHand shows them again if the pointer
+		// is still over a piece.
+		HideGizmos();
+	}
+	
+	/// <summary>
+	/// The cursor image matches the piece's current angle. An unexpected state falls back to
+	/// the 0 texture and offset.
+	/// </summary>
+	private void ShowItemInHandAsCursor(ReconstructionRotatedInnerDescriptor desc)
+	{
 		switch (desc.actualRotationState)
 		{
 			case FourRotationStateEnum.Rotation_0: 
@@ -649,16 +665,6 @@ public class ReconstructionRotatedComponentLogic : BaseMinigameComponentLogic {
 				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(desc.objectDescriptor.inHandTexture_0, desc.objectDescriptor.inHandTextureOffset_0);
 				break;
 		}
-
-		
-		// Protects the take click from LateUpdate, which runs later in the same frame.
-		DoNotClearHandInLateUpdate = true;
-		
-		GeneralCommands.SetVisibleAndEnabled(true, desc.objectDescriptor.notPlacedObject, false, false);
-		
-		// The gizmos are hidden while a piece is held; ClearHand shows them again if the pointer
-		// is still over a piece.
-		HideGizmos();
 	}
 	
 	private void SnapIntoPosition()
@@ -714,21 +720,7 @@ public class ReconstructionRotatedComponentLogic : BaseMinigameComponentLogic {
 		}
 		// The cursor image comes back after leaving the slot, using the texture and offset for
 		// the held angle.
-		switch (ItemInHandDesc.actualRotationState)
-		{
-			case FourRotationStateEnum.Rotation_90: 
-				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_90, ItemInHandDesc.objectDescriptor.inHandTextureOffset_90);
-				break;
-			case FourRotationStateEnum.Rotation_180: 
-				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_180, ItemInHandDesc.objectDescriptor.inHandTextureOffset_180);
-				break;
-			case FourRotationStateEnum.Rotation_270: 
-				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_270, ItemInHandDesc.objectDescriptor.inHandTextureOffset_270);
-				break;
-			default: 
-				MonoSingleton<CursorManager>.Instance.ShowCustomItemAsCursor(ItemInHandDesc.objectDescriptor.inHandTexture_0,ItemInHandDesc.objectDescriptor.inHandTextureOffset_0);
-				break;
-		}
+		ShowItemInHandAsCursor(ItemInHandDesc);
 	}
 
     private void ClearMouseOverItem()
