@@ -476,15 +476,14 @@ public class GameVisualisationManager : MonoSingleton<GameVisualisationManager> 
 	public void FadingCamera(Color fromColor, Color toColor, float fadeDuration, bool IfInProgresUseCurrent=false) {
 		// With the flag set and a fade running, the overlay restarts from the last fade color
 		// instead of fromColor, so the new fade continues without a jump.
-		if (_managerCamera == null) CreateNewOrthographicCamera();
-		if (IfInProgresUseCurrent && _managerCamera.CameraFadeChache.FadingInProgress) {
-			_managerCamera.CameraFadeChache.SetScreenOverlayColor(_managerCamera.CameraFadeChache.LastUsedFadeColor);
-			_managerCamera.CameraFadeChache.StartFade(toColor,fadeDuration);
+		if (IfInProgresUseCurrent && ManagerCamera.CameraFadeChache.FadingInProgress) {
+			ManagerCamera.CameraFadeChache.SetScreenOverlayColor(ManagerCamera.CameraFadeChache.LastUsedFadeColor);
+			ManagerCamera.CameraFadeChache.StartFade(toColor,fadeDuration);
 			return;
 		}
 		
-		_managerCamera.CameraFadeChache.SetScreenOverlayColor(fromColor);
-		_managerCamera.CameraFadeChache.StartFade(toColor,fadeDuration);
+		ManagerCamera.CameraFadeChache.SetScreenOverlayColor(fromColor);
+		ManagerCamera.CameraFadeChache.StartFade(toColor,fadeDuration);
 	}
 	#endregion
 	
