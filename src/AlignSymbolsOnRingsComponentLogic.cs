@@ -349,11 +349,18 @@ public class AlignSymbolsOnRingsComponentLogic : BaseMinigameComponentLogic
         	return;
         }
 
-		// A timed turn records the ring's current rotation as its start when queued. Zero or
-		// negative times apply immediately, so a later instant turn of the same ring starts from
-		// the updated angle.
+		// A timed turn records the ring's current rotation as its start when queued; a ring
+		// already queued in this action has that animation's end moved on instead, so no step is
+		// lost. Zero or negative times apply immediately, so a later instant turn of the same ring
+		// starts from the updated angle.
 		if(time > 0)
 		{
+			AlignSymbolsOnRingsRingAnimation queued = CenteredRingsAnimations.Find(a => a != null && a.PlaneObjectVisual == planeObjectVisual);
+			if(queued != null)
+			{
+				queued.EndRotation += direction * byRotation;
+				return;
+			}
 			CenteredRingsAnimations.Add(new AlignSymbolsOnRingsRingAnimation(planeObjectVisual, planeObjectVisual.LayeComponentRotation, planeObjectVisual.LayeComponentRotation + (direction * byRotation), time));
 		}
 		else

@@ -35,6 +35,30 @@ public class PuzzleATests : GameTest
     }
 
     [Fact]
+    public void AlignSymbolsOnRingsRingLinkedTwiceInOneTimedTurnTakesBothSteps()
+    {
+        Start(() =>
+        {
+            AlignSymbolsOnRingsGameComponent game = Minigame<AlignSymbolsOnRingsGameComponent>();
+            AlignSymbolsOnRingsComponentLogic logic = (AlignSymbolsOnRingsComponentLogic)game.ArchitectureComponentLogic;
+            PlaneObjectVisual inner = Piece("RI", 300, 300), middle = Piece("RM", 600, 300), outer = Piece("RO", 900, 300);
+            inner.LayeComponentRotation = 45f;
+            middle.LayeComponentRotation = 90f;
+            OnClick(inner, Make<AlignSymbolsOnRingsControlLogicOrder>(o => { o.AlignSymbolsOnRingsComponent = game; o.AlignSymbolsOnRingsAction = AlignSymbolsOnRingsActionEnum.innerRingCW; }));
+            logic.InnerRing = inner; logic.MiddleRing = middle; logic.OuterRing = outer;
+            logic.InnerAssociations.Add(new AlignSymbolsOnRingsAssociation { assocMiddleRing = true });
+            logic.InnerAssociations.Add(new AlignSymbolsOnRingsAssociation { assocMiddleRing = true });
+            logic.NumberOfSymbolTypes = 8;
+            logic.RingAnimationTime = 0.5f;
+            Scene(game, inner, middle, outer);
+        });
+        ClickAt(300, 300);
+        Host.Frames(15, Dt);
+        Assert.Equal(0f, Live<PlaneObjectVisual>("RM").LayeComponentRotation);
+        Assert.Contains(Ended, Host.Log);
+    }
+
+    [Fact]
     public void ButtonPadlockIsWonByOneCounterClockwiseTurnAndIgnoresAPressWhileTurning()
     {
         Start(() =>

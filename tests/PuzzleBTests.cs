@@ -183,6 +183,24 @@ public class PuzzleBTests : GameTest
         Assert.False(Won("Tree"));
     }
 
+    [Fact]
+    public void MagicTreeRingDraggedByTwoEntriesInOneTimedTurnTakesBothSteps()
+    {
+        Start(() => MagicTree(logic =>
+        {
+            logic.InnerRing.LayeComponentRotation = 300;
+            logic.MiddleRing.LayeComponentRotation = 240;
+            logic.NumberOfSymbolTypes = 6;
+            logic.InnerAssociations.Add(new MagicTreeAssociation { assocMiddleRing = true });
+            logic.InnerAssociations.Add(new MagicTreeAssociation { assocMiddleRing = true });
+        }));
+
+        Host.Click(640, 384, Dt);
+        Tick(0.5f);
+        Assert.Equal(0f, Live<PlaneObject>("Middle").LayeComponentRotation);
+        Assert.True(Won("Tree"));
+    }
+
     [Theory]
     [InlineData(0.2f)]
     [InlineData(0f)]   // instant flips
