@@ -3,8 +3,8 @@
  * LayeComponentRotation. A ring action turns the chosen ring by one symbol step, which is 360 /
  * NumberOfSymbolTypes. The ring's association list decides which other rings are dragged along,
  * and by how many steps. Every turn is queued in its ring's MagicTreeRingAnimation, and Update
- * advances them all from one shared clock. When all are done, MovementFinished empties the queue and calls
- * CheckForEndgame, and EndingCondition wins once all three rotations are exactly 0.
+ * advances them all from one shared clock. When all are done, MovementFinished empties the queue
+ * and calls CheckForEndgame, and EndingCondition wins once all three rotations are exactly 0.
  */
 using UnityEngine;
 using System;
@@ -315,8 +315,8 @@ public class MagicTreeComponentLogic : BaseMinigameComponentLogic
 	/// <summary>
 	/// Captures the current rotation as the start, so the turn continues from where the ring
 	/// stands; a ring already queued in this action has that turn's end moved on instead, so no
-	/// step is lost. When time is not positive the turn is applied at once and the rotation is updated
-	/// before the next call reads it.
+	/// step is lost. When time is not positive the turn is applied at once and the rotation is
+	/// updated before the next call reads it.
 	/// </summary>
 	private void AddToMovement(PlaneObjectVisual visualObject, float direction, float time, float byRotation)
 	{

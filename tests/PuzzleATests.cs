@@ -9,22 +9,25 @@ using static PuzzleAScene;
 
 public class PuzzleATests : GameTest
 {
+    /// <summary>Three rings, 8 symbols, half-second turns; a click turns the inner or the middle ring clockwise.</summary>
+    private static void AlignSymbolsOnRings(Action<AlignSymbolsOnRingsComponentLogic> setup)
+    {
+        AlignSymbolsOnRingsGameComponent game = Minigame<AlignSymbolsOnRingsGameComponent>();
+        AlignSymbolsOnRingsComponentLogic logic = (AlignSymbolsOnRingsComponentLogic)game.ArchitectureComponentLogic;
+        PlaneObjectVisual inner = Piece("RI", 300, 300), middle = Piece("RM", 600, 300), outer = Piece("RO", 900, 300);
+        OnClick(inner, Make<AlignSymbolsOnRingsControlLogicOrder>(o => { o.AlignSymbolsOnRingsComponent = game; o.AlignSymbolsOnRingsAction = AlignSymbolsOnRingsActionEnum.innerRingCW; }));
+        OnClick(middle, Make<AlignSymbolsOnRingsControlLogicOrder>(o => { o.AlignSymbolsOnRingsComponent = game; o.AlignSymbolsOnRingsAction = AlignSymbolsOnRingsActionEnum.middleRingCW; }));
+        logic.InnerRing = inner; logic.MiddleRing = middle; logic.OuterRing = outer;
+        logic.NumberOfSymbolTypes = 8;
+        logic.RingAnimationTime = 0.5f;
+        setup(logic);
+        Scene(game, inner, middle, outer);
+    }
+
     [Fact]
     public void AlignSymbolsOnRingsIsWonByTurningTheInnerRingBackAndIgnoresATurnWhileRingsMove()
     {
-        Start(() =>
-        {
-            AlignSymbolsOnRingsGameComponent game = Minigame<AlignSymbolsOnRingsGameComponent>();
-            AlignSymbolsOnRingsComponentLogic logic = (AlignSymbolsOnRingsComponentLogic)game.ArchitectureComponentLogic;
-            PlaneObjectVisual inner = Piece("RI", 300, 300), middle = Piece("RM", 600, 300), outer = Piece("RO", 900, 300);
-            inner.LayeComponentRotation = 45f;
-            OnClick(inner, Make<AlignSymbolsOnRingsControlLogicOrder>(o => { o.AlignSymbolsOnRingsComponent = game; o.AlignSymbolsOnRingsAction = AlignSymbolsOnRingsActionEnum.innerRingCW; }));
-            OnClick(middle, Make<AlignSymbolsOnRingsControlLogicOrder>(o => { o.AlignSymbolsOnRingsComponent = game; o.AlignSymbolsOnRingsAction = AlignSymbolsOnRingsActionEnum.middleRingCW; }));
-            logic.InnerRing = inner; logic.MiddleRing = middle; logic.OuterRing = outer;
-            logic.NumberOfSymbolTypes = 8;
-            logic.RingAnimationTime = 0.5f;
-            Scene(game, inner, middle, outer);
-        });
+        Start(() => AlignSymbolsOnRings(logic => logic.InnerRing.LayeComponentRotation = 45f));
         ClickAt(300, 300);
         ClickAt(600, 300);
         Assert.DoesNotContain(Ended, Host.Log);
@@ -37,21 +40,13 @@ public class PuzzleATests : GameTest
     [Fact]
     public void AlignSymbolsOnRingsRingLinkedTwiceInOneTimedTurnTakesBothSteps()
     {
-        Start(() =>
+        Start(() => AlignSymbolsOnRings(logic =>
         {
-            AlignSymbolsOnRingsGameComponent game = Minigame<AlignSymbolsOnRingsGameComponent>();
-            AlignSymbolsOnRingsComponentLogic logic = (AlignSymbolsOnRingsComponentLogic)game.ArchitectureComponentLogic;
-            PlaneObjectVisual inner = Piece("RI", 300, 300), middle = Piece("RM", 600, 300), outer = Piece("RO", 900, 300);
-            inner.LayeComponentRotation = 45f;
-            middle.LayeComponentRotation = 90f;
-            OnClick(inner, Make<AlignSymbolsOnRingsControlLogicOrder>(o => { o.AlignSymbolsOnRingsComponent = game; o.AlignSymbolsOnRingsAction = AlignSymbolsOnRingsActionEnum.innerRingCW; }));
-            logic.InnerRing = inner; logic.MiddleRing = middle; logic.OuterRing = outer;
+            logic.InnerRing.LayeComponentRotation = 45f;
+            logic.MiddleRing.LayeComponentRotation = 90f;
             logic.InnerAssociations.Add(new AlignSymbolsOnRingsAssociation { assocMiddleRing = true });
             logic.InnerAssociations.Add(new AlignSymbolsOnRingsAssociation { assocMiddleRing = true });
-            logic.NumberOfSymbolTypes = 8;
-            logic.RingAnimationTime = 0.5f;
-            Scene(game, inner, middle, outer);
-        });
+        }));
         ClickAt(300, 300);
         Host.Frames(15, Dt);
         Assert.Equal(0f, Live<PlaneObjectVisual>("RM").LayeComponentRotation);
